@@ -1,0 +1,19 @@
+using UnityEngine;
+using TapjoyUnity;
+
+public class TestAnim : MonoBehaviour {
+	private Animator test;
+	// Use this for initialization
+
+	void Start () {
+		// This needs an Animator on the same GameObject.
+		test = GetComponent<Animator> ();
+		// The bool is set once, at start, to trigger the "onDestroy" animator state.
+		test.SetBool ("onDestroy",true);
+	}
+	
+	// Update is called once per frame
+	void Update () {
+			
+	}
+}
