@@ -1117,7 +1117,7 @@ public class GAME : MonoBehaviour
     public void restartGame()
     {
         Game_state.getInst().sound.eventPlay("sounds/sfx/sfx_click");
-        Dialog.GetComponent<Dialog>().initDialog("Restart Game?", doGame_Restart, null, null);
+        Dialog.GetComponent<Dialog>().initDialog("Restart Game?", () => doGame_Restart(false), null, null);
     }
 
 	public void doGame_Restart(bool endGame=true){

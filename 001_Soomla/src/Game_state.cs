@@ -44,6 +44,7 @@ public class Game_state {
                         STATE_AUDIOSETTING = 9,
                         STATE_HELP = 10,
                         STATE_CREDIT = 11;
+	public enum _GAME_STATE { GS_INGAME = 2, GS_GAMEOVER = 3, GS_SHOP = 5, GS_MAIN_PAUSE = 7, GS_SETTING_1 = 8, GS_SETTING_OTHER = 9, GS_SETTING_HELP = 10, GS_SETTING_CREDIT = 11, GS_MISSION = 12, GS_INGAME_PU = 13 }
 
 	public static Game_state inst;
     public Sound_Engine sound;

@@ -276,10 +276,9 @@ public class Ingame_PU : MonoBehaviour {
                 // 2:05.
                 int minutes = Mathf.FloorToInt((int)PU_Countdown[i] / 60f);
                 int seconds = Mathf.FloorToInt((int)PU_Countdown[i] - (minutes * 60));
-                // Cooldown lengths are looked up by slot index and the level of the item in that
-                // slot. PU_Pressed sets the countdown with the same indices, so the fill starts at
-                // 1.
-                float fill_Img = PU_Countdown[i] / PU_Shop.Total_Countdown[i,SaveData.getInst().CurrentSave.PU_percentage[SaveData.getInst().CurrentSave.PU_Slot[i]]];
+                // Cooldown lengths are looked up by the item in the slot and that item's level.
+                // PU_Pressed sets the countdown with the same indices, so the fill starts at 1.
+                float fill_Img = PU_Countdown[i] / PU_Shop.Total_Countdown[SaveData.getInst().CurrentSave.PU_Slot[i],SaveData.getInst().CurrentSave.PU_percentage[SaveData.getInst().CurrentSave.PU_Slot[i]]];
                 Color timeColor = Color.white;
 
                 // While the item's effect is running, the slot shows the effect's remaining time
@@ -467,7 +466,7 @@ public class Ingame_PU : MonoBehaviour {
                     already_Used[pu] = true;
                 }
 
-                PU_Countdown[pu] = PU_Shop.Total_Countdown[pu, SaveData.getInst().CurrentSave.PU_percentage[SaveData.getInst().CurrentSave.PU_Slot[pu]]];
+                PU_Countdown[pu] = PU_Shop.Total_Countdown[SaveData.getInst().CurrentSave.PU_Slot[pu], SaveData.getInst().CurrentSave.PU_percentage[SaveData.getInst().CurrentSave.PU_Slot[pu]]];
             }
         }
     }

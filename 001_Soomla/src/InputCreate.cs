@@ -57,6 +57,7 @@ using PDollarGestureRecognizer;
 			currentGesturePoints = new List<PDollarGestureRecognizer.Point>();
 			
 			lineRenderer.SetColors(Color.gray,Color.gray);
+			if (myPoints == null) myPoints = new List<Vector3>();
 			myPoints.Add(line);
 			
 			// Shifts screen coordinates by fixed offsets and folds y positive. The matcher sees
@@ -143,6 +144,7 @@ using PDollarGestureRecognizer;
 								GesturePoints.Add(poin);
 							}
 							IsGestureRecognizingNeeded = false;
+							User_Input = int.TryParse(GetComponent<DataGestures>().RecognizeGesture(GesturePoints), out int digit) && digit < 10 ? digit : -1;
 							hasInput = true;
 							user_inputing = false;
 						}
@@ -190,6 +192,7 @@ using PDollarGestureRecognizer;
 						GesturePoints.Add(poin);
 					}
 					IsGestureRecognizingNeeded = false;
+					User_Input = int.TryParse(GetComponent<DataGestures>().RecognizeGesture(GesturePoints), out int digit) && digit < 10 ? digit : -1;
 					hasInput = true;
 					user_inputing = false;
 				}

@@ -214,14 +214,14 @@ public class MOMON : MonoBehaviour {
                 smoke.gameObject.SetActive(false);
                 shock.gameObject.SetActive(false);
 			}
-			// The armored check reruns every frame of state 3, so armorMathBot grows each frame
-			// while falling.
+			// An armored robot is counted once, then falls as a normal one.
 			if (!onDestroy.GetBool ("EnemyDown")) {
 				onDestroy.SetBool ("EnemyDown", true);
 			}
 			if (_type == 1) {
 				onDestroy.SetBool ("ArmorDestroy", true);
 				GAME_obj.armorMathBot++;
+				set_type(0);
 			}
 			break;
 		

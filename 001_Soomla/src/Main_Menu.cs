@@ -171,7 +171,7 @@ public class Main_Menu : MonoBehaviour {
 		if (!Social.localUser.authenticated) {
 			Social.localUser.Authenticate ((bool success) => {
 				if (success) {
-					GooglePlayGames.PlayGamesPlatform.Instance.ShowLeaderboardUI("LEADERBOARD_ID");
+					GooglePlayGames.PlayGamesPlatform.Instance.ShowLeaderboardUI("LEADERBOARD_ID_PLACEHOLDER");
 				} else {
 				}
 			});    
@@ -179,7 +179,7 @@ public class Main_Menu : MonoBehaviour {
 		}
 		else
 		{
-			GooglePlayGames.PlayGamesPlatform.Instance.ShowLeaderboardUI("LEADERBOARD_ID");
+			GooglePlayGames.PlayGamesPlatform.Instance.ShowLeaderboardUI("LEADERBOARD_ID_PLACEHOLDER");
 		}
 	}
 	

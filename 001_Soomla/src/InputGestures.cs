@@ -1,0 +1,3 @@
+// The game scene's drawing input: InputCreate, named as GAME and Tutorial read it.
+public class InputGestures : InputCreate {
+}
