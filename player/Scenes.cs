@@ -210,7 +210,8 @@ public static class Scenes
 		var combo = C<Text>("combo", prefabs, false);
 		g.combo_prefabs = combo.transform;
 		g.particleBlast = C<ParticleSystem>("particleBlast", prefabs);
-		Lbl("POWER_SOAL", C<Power_Up>("Power_Up", prefabs, false).transform);
+		var pu = C<Power_Up>("Power_Up", prefabs, false);
+		pu.POWER_SOAL = Lbl("POWER_SOAL", pu.transform);
 		var qb = C<qte_bonus>("qte_bonus", prefabs, false).gameObject.AddComponent<Animator>();
 		qb.AddEvent("onOpen", 0.5f, "setQTE");
 		qb.AddEvent("onOpen", 1f, "destroy");
@@ -281,6 +282,7 @@ public static class Scenes
 		g.QTE_anim = qc.transform;
 
 		var dialog = MakeDialog();
+		g.Dialog = dialog.transform;
 		var mission = g.mission = MakeMission();
 		g.Settings = MakeSettings();
 		g.Shop = MakeShop(dialog, mission);
@@ -342,7 +344,8 @@ public static class Scenes
 	static void FingerLine()
 	{
 		var g = Go("FingerLine", null, tag: "MainCamera");
-		g.AddComponent<FingerLine>();
+		var f = g.AddComponent<FingerLine>();
+		f.lineRenderer = g.GetComponent<LineRenderer>();
 		g.AddComponent<Camera>();
 	}
 }

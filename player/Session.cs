@@ -10,10 +10,14 @@ using UnityEngine.UI;
 public class Session
 {
 	static readonly Assembly[] Asm = { typeof(GAME).Assembly, typeof(Engine).Assembly };
-	static readonly string[] Statics = { "SaveData", "Soal", "AchievementClass", "PDollarGestureRecognizer.PointCloudRecognizer",
-		"TapjoyUnity.Tapjoy", "TapjoyUnity.TJPlacement", "Soomla.Store.SoomlaStore", "Soomla.Store.StoreEvents", "Soomla.Store.StoreInventory",
-		"GooglePlayGames.PlayGamesPlatform" };
-
+	static readonly string[] Statics = { "Settings", "SaveData", "Soal", "AchievementClass", "PDollarGestureRecognizer.PointCloudRecognizer",
+		"TapjoyUnity.Tapjoy", "TapjoyUnity.TJPlacement", "Soomla.Store.SoomlaStore", "Soomla.Store.StoreEvents", "GooglePlayGames.PlayGamesPlatform" };
+	static Type Find(string name) => Asm.SelectMany(a => a.GetTypes()).FirstOrDefault(t => t.FullName == name || t.Name == name);
+	static MethodInfo ResetOf(Type t) => t.GetMethod("Reset", BindingFlags.Public | BindingFlags.Static, Type.EmptyTypes);
+	// The statics as the process starts with them, put back on every new session (stand-ins with Reset() reset themselves).
+	static readonly (FieldInfo f, object v)[] Initial = Statics.Select(Find).Where(t => t != null && ResetOf(t) == null)
+		.SelectMany(t => t.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static)).Where(f => !f.IsLiteral && !f.IsInitOnly)
+		.Select(f => (f, f.GetValue(null))).ToArray();
 	static readonly UnityEngine.SocialPlatforms.ISocialPlatform LocalSocial = Social.Active;
 	public string Scene;
 
@@ -24,21 +28,12 @@ public class Session
 		Engine.QuitRequested = false;
 		Game_state.inst = null;
 		Social.Active = LocalSocial;
-		foreach (var n in Statics)
-		{
-			var t = Find(n);
-			if (t == null) continue;
-			var r = t.GetMethod("Reset", BindingFlags.Public | BindingFlags.Static, Type.EmptyTypes);
-			if (r != null) { r.Invoke(null, null); continue; }
-			foreach (var f in t.GetFields(BindingFlags.Public | BindingFlags.Static))
-				if (!f.IsLiteral && !f.IsInitOnly && (f.FieldType == t || f.FieldType == typeof(string) || f.FieldType.IsValueType))
-					f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-		}
+		foreach (var t in Statics.Select(Find).Where(t => t != null)) ResetOf(t)?.Invoke(null, null);
+		foreach (var (f, v) in Initial) f.SetValue(null, v);
+		typeof(Settings).GetField("assetsPath", BindingFlags.NonPublic | BindingFlags.Static)?.SetValue(null, Application.persistentDataPath);
 		if (seed != null) UnityEngine.Random.InitState(seed.Value);
 		Load(scene);
 	}
-
-	static Type Find(string name) => Asm.SelectMany(a => a.GetTypes()).FirstOrDefault(t => t.FullName == name || t.Name == name);
 
 	void Load(string scene)
 	{

@@ -5,8 +5,10 @@ namespace PDollarGestureRecognizer
 {
 	public class PointCloudRecognizer
 	{
-		public const float MIN_SCORE = 0.8f;
-		public static int category;
+		public const float MIN_SCORE = 0.7f;
+		public const int MAX_CROSSINGS = 3;
+		public const double MAX_TURNS = 4.5;
+		public static int category; // 0: one closed round loop (DataGestures may read it as "0"), 1: anything else
 		public static int intersects;
 		public static string debug = "";
 		static string skipClass;
@@ -27,9 +29,11 @@ namespace PDollarGestureRecognizer
 				}
 			}
 			skipClass = null;
-			result.Score = Math.Max(0f, 1f - best / Gesture.SAMPLES);
-			debug = result.GestureClass + " " + result.Score.ToString("0.000");
-			if (result.Score < MIN_SCORE) result.GestureClass = "?";
+			result.Score = Math.Max(0f, 1f - 4f * best / ((Gesture.SAMPLES + 1) / 2f));
+			int crossings = Crossings(candidate.Points);
+			double turning = Turning(Smooth(candidate.Points), false) / Math.PI;
+			debug = result.GestureClass + " " + result.Score.ToString("0.00") + " x" + crossings + " t" + turning.ToString("0.0");
+			if (result.Score < MIN_SCORE || crossings > MAX_CROSSINGS || turning > MAX_TURNS) result.GestureClass = "?";
 			return result;
 		}
 
@@ -64,6 +68,26 @@ namespace PDollarGestureRecognizer
 			return sum;
 		}
 
+		static int Crossings(Point[] p)
+		{
+			int count = 0;
+			for (int i = 0; i + 1 < p.Length; i++)
+				for (int j = i + 2; j + 1 < p.Length; j++)
+				{
+					float ux = p[i + 1].X - p[i].X, uy = p[i + 1].Y - p[i].Y, vx = p[j + 1].X - p[j].X, vy = p[j + 1].Y - p[j].Y;
+					float cross = ux * vy - uy * vx;
+					if (Side(p[i], p[i + 1], p[j]) * Side(p[i], p[i + 1], p[j + 1]) < 0 && Side(p[j], p[j + 1], p[i]) * Side(p[j], p[j + 1], p[i + 1]) < 0
+						&& Math.Abs(cross) > 0.5f * Math.Sqrt((ux * ux + uy * uy) * (vx * vx + vy * vy)))
+						count++;
+				}
+			return count;
+		}
+
+		static float Side(Point a, Point b, Point c)
+		{
+			return (b.X - a.X) * (c.Y - a.Y) - (b.Y - a.Y) * (c.X - a.X);
+		}
+
 		public static void secondCheck(string gestureClass)
 		{
 			skipClass = gestureClass;
@@ -85,19 +109,37 @@ namespace PDollarGestureRecognizer
 		{
 			if (points.Length < 3) return 1;
 			float minX = float.MaxValue, minY = float.MaxValue, maxX = float.MinValue, maxY = float.MinValue;
-			double turn = 0, dir = double.NaN;
-			for (int i = 0; i < points.Length; i++)
+			foreach (Point p in points)
 			{
-				minX = Math.Min(minX, points[i].X); minY = Math.Min(minY, points[i].Y);
-				maxX = Math.Max(maxX, points[i].X); maxY = Math.Max(maxY, points[i].Y);
-				if (i == 0 || Gesture.Distance(points[i - 1], points[i]) == 0) continue;
+				minX = Math.Min(minX, p.X); minY = Math.Min(minY, p.Y);
+				maxX = Math.Max(maxX, p.X); maxY = Math.Max(maxY, p.Y);
+			}
+			double turn = Math.Abs(Turning(points, true));
+			bool closed = Gesture.Distance(points[0], points[points.Length - 1]) < Math.Max(maxX - minX, maxY - minY) * 0.3f;
+			return closed && turn > 1.5 * Math.PI && turn < 3 * Math.PI ? 0 : 1;
+		}
+
+		static Point[] Smooth(Point[] p)
+		{
+			Point[] q = (Point[])p.Clone();
+			for (int i = 1; i + 1 < p.Length; i++)
+				q[i] = new Point((p[i - 1].X + 2 * p[i].X + p[i + 1].X) / 4, (p[i - 1].Y + 2 * p[i].Y + p[i + 1].Y) / 4, p[i].StrokeID);
+			return q;
+		}
+
+		static double Turning(Point[] points, bool signed)
+		{
+			double turn = 0, dir = double.NaN;
+			for (int i = 1; i < points.Length; i++)
+			{
+				if (Gesture.Distance(points[i - 1], points[i]) == 0) continue;
 				double d = Math.Atan2(points[i].Y - points[i - 1].Y, points[i].X - points[i - 1].X);
 				double t = double.IsNaN(dir) ? 0 : d - dir;
-				turn += t > Math.PI ? t - 2 * Math.PI : t < -Math.PI ? t + 2 * Math.PI : t;
+				t = t > Math.PI ? t - 2 * Math.PI : t < -Math.PI ? t + 2 * Math.PI : t;
+				turn += signed ? t : Math.Abs(t);
 				dir = d;
 			}
-			bool closed = Gesture.Distance(points[0], points[points.Length - 1]) < Math.Max(maxX - minX, maxY - minY) * 0.3f;
-			return closed && Math.Abs(turn) > 1.5 * Math.PI ? 0 : 1;
+			return turn;
 		}
 	}
 }
