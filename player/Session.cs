@@ -10,15 +10,7 @@ using UnityEngine.UI;
 public class Session
 {
 	static readonly Assembly[] Asm = { typeof(GAME).Assembly, typeof(Engine).Assembly };
-	static readonly string[] Statics = { "Settings", "SaveData", "Soal", "AchievementClass", "PDollarGestureRecognizer.PointCloudRecognizer",
-		"TapjoyUnity.Tapjoy", "TapjoyUnity.TJPlacement", "Soomla.Store.SoomlaStore", "Soomla.Store.StoreEvents", "GooglePlayGames.PlayGamesPlatform" };
 	static Type Find(string name) => Asm.SelectMany(a => a.GetTypes()).FirstOrDefault(t => t.FullName == name || t.Name == name);
-	static MethodInfo ResetOf(Type t) => t.GetMethod("Reset", BindingFlags.Public | BindingFlags.Static, Type.EmptyTypes);
-	// The statics as the process starts with them, put back on every new session (stand-ins with Reset() reset themselves).
-	static readonly (FieldInfo f, object v)[] Initial = Statics.Select(Find).Where(t => t != null && ResetOf(t) == null)
-		.SelectMany(t => t.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static)).Where(f => !f.IsLiteral && !f.IsInitOnly)
-		.Select(f => (f, f.GetValue(null))).ToArray();
-	static readonly UnityEngine.SocialPlatforms.ISocialPlatform LocalSocial = Social.Active;
 	public string Scene;
 
 	public Session(string scene = "Main_Menu", int? seed = null)
@@ -27,10 +19,14 @@ public class Session
 		Engine.PendingLevel = null;
 		Engine.QuitRequested = false;
 		Game_state.inst = null;
-		Social.Active = LocalSocial;
-		foreach (var t in Statics.Select(Find).Where(t => t != null)) ResetOf(t)?.Invoke(null, null);
-		foreach (var (f, v) in Initial) f.SetValue(null, v);
-		typeof(Settings).GetField("assetsPath", BindingFlags.NonPublic | BindingFlags.Static)?.SetValue(null, Application.persistentDataPath);
+		SaveData.inst = null;
+		Soal.inst = null;
+		AchievementClass.inst = null;
+		TapjoyUnity.Tapjoy.Reset();
+		TapjoyUnity.TJPlacement.Reset();
+		Soomla.Store.SoomlaStore.Reset();
+		Soomla.Store.StoreEvents.Reset();
+		GooglePlayGames.PlayGamesPlatform.Reset();
 		if (seed != null) UnityEngine.Random.InitState(seed.Value);
 		Load(scene);
 	}

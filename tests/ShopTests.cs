@@ -103,7 +103,7 @@ public class ShopTests : PlayerTest
 		Assert.Contains("reward_txt: Please Wait 1 Hour(s) to Get Free Coins", o);
 		Assert.DoesNotContain("You Got", o);
 		Assert.Equal(0, Saved().coins);
-		Directory.Delete(Data, true);
+		Directory.Delete(Path.Combine(Data, "savedgames"), true);
 		o = Shop(st => st.lastBonus = DateTime.Now.AddHours(-12), "press SHOP_MENU.SHOP_open_ads", "show");
 		Assert.Contains("reward_txt: Your Free Coin Gift is Ready. Get it Now!", o);
 	}
