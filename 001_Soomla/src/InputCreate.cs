@@ -144,7 +144,7 @@ using PDollarGestureRecognizer;
 								GesturePoints.Add(poin);
 							}
 							IsGestureRecognizingNeeded = false;
-							User_Input = int.TryParse(GetComponent<DataGestures>().RecognizeGesture(GesturePoints), out int digit) && digit < 10 ? digit : -1;
+							User_Input = int.TryParse(GetComponent<DataGestures>().RecognizeGesture(GesturePoints), out int digit) ? digit : -1;
 							hasInput = true;
 							user_inputing = false;
 						}
@@ -192,7 +192,7 @@ using PDollarGestureRecognizer;
 						GesturePoints.Add(poin);
 					}
 					IsGestureRecognizingNeeded = false;
-					User_Input = int.TryParse(GetComponent<DataGestures>().RecognizeGesture(GesturePoints), out int digit) && digit < 10 ? digit : -1;
+					User_Input = int.TryParse(GetComponent<DataGestures>().RecognizeGesture(GesturePoints), out int digit) ? digit : -1;
 					hasInput = true;
 					user_inputing = false;
 				}

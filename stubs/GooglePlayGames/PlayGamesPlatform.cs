@@ -37,7 +37,6 @@ namespace GooglePlayGames
 		{
 			Console.WriteLine("[playgames] leaderboard " + board + ": " + string.Join(", ", boards.GetValueOrDefault(board, new List<long>()).OrderByDescending(s => s)));
 		}
-		public void ShowLeaderboardUI() { foreach (string b in boards.Keys) ShowLeaderboardUI(b); }
 		public void ReportProgress(string id, double progress, Action<bool> callback)
 		{
 			if (progress >= 100 && !achievements.Contains(id)) achievements.Add(id);

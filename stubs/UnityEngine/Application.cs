@@ -45,8 +45,6 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static void Log(object message) { }
-		public static void LogWarning(object message) { }
 		public static void LogError(object message) => Console.WriteLine("[error] " + message);
 	}
 

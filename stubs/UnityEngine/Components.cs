@@ -27,7 +27,6 @@ namespace UnityEngine
 		}
 		public int GetInteger(string name) => Get(name) is int i ? i : 0;
 		public void SetInteger(string name, int value) => Set(name, value);
-		public void SetTrigger(string name) => Set(name, true);
 		internal void Fire(string parameter)
 		{
 			foreach (var e in events)
@@ -39,7 +38,6 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool loop;
-		public float volume = 1;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; Console.WriteLine((loop ? "[sound] music " : "[sound] play ") + clip?.name); }
 		public void Stop() { isPlaying = false; Console.WriteLine("[sound] stop " + clip?.name); }

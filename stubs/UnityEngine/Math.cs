@@ -9,8 +9,6 @@ namespace UnityEngine
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 		public static Vector2 zero => new Vector2(0, 0);
 		public float magnitude => (float)Math.Sqrt(x * x + y * y);
-		public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
-		public static float Angle(Vector2 a, Vector2 b) => Vector3.Angle(a, b);
 		public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
 		public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
 		public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
@@ -33,7 +31,6 @@ namespace UnityEngine
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 		public static Vector3 zero => new Vector3(0, 0, 0);
 		public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
-		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 		public static float Angle(Vector3 a, Vector3 b)
 		{
 			float m = a.magnitude * b.magnitude;
@@ -62,8 +59,6 @@ namespace UnityEngine
 		public static Color red => new Color(1, 0, 0);
 		public static Color green => new Color(0, 1, 0);
 		public static Color gray => new Color(.5f, .5f, .5f);
-		public static Color black => new Color(0, 0, 0);
-		public static Color yellow => new Color(1, .92f, .016f);
 		public static Color clear => new Color(0, 0, 0, 0);
 		public override bool Equals(object o) => o is Color c && r == c.r && g == c.g && b == c.b && a == c.a;
 		public override int GetHashCode() => HashCode.Combine(r, g, b, a);
@@ -88,10 +83,7 @@ namespace UnityEngine
 		public static float Sqrt(float f) => (float)Math.Sqrt(f);
 		public static float Pow(float f, float p) => (float)Math.Pow(f, p);
 		public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
-		public static float Sin(float f) => (float)Math.Sin(f);
-		public static float Cos(float f) => (float)Math.Cos(f);
 		public static int FloorToInt(float f) => (int)Math.Floor(f);
-		public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
 	}
 
 	public static class Random
@@ -105,7 +97,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime => 1f / 60;
-		public static float fixedDeltaTime => 1f / 60;
 		public static float time { get; internal set; }
 	}
 }

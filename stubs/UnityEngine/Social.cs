@@ -8,7 +8,6 @@ namespace UnityEngine.SocialPlatforms
 	{
 		bool authenticated { get; }
 		string userName { get; }
-		string id { get; }
 		void Authenticate(Action<bool> callback);
 	}
 
@@ -18,7 +17,6 @@ namespace UnityEngine.SocialPlatforms
 		void ReportScore(long score, string board, Action<bool> callback);
 		void ReportProgress(string achievementID, double progress, Action<bool> callback);
 		void ShowAchievementsUI();
-		void ShowLeaderboardUI();
 	}
 
 	class Local : ISocialPlatform, ILocalUser
@@ -26,12 +24,10 @@ namespace UnityEngine.SocialPlatforms
 		public ILocalUser localUser => this;
 		public bool authenticated => false;
 		public string userName => "";
-		public string id => "";
 		public void Authenticate(Action<bool> callback) => callback?.Invoke(false);
 		public void ReportScore(long score, string board, Action<bool> callback) => callback?.Invoke(false);
 		public void ReportProgress(string achievementID, double progress, Action<bool> callback) => callback?.Invoke(false);
 		public void ShowAchievementsUI() { }
-		public void ShowLeaderboardUI() { }
 	}
 }
 
@@ -44,6 +40,5 @@ namespace UnityEngine
 		public static void ReportScore(long score, string board, Action<bool> callback) => Active.ReportScore(score, board, callback);
 		public static void ReportProgress(string achievementID, double progress, Action<bool> callback) => Active.ReportProgress(achievementID, progress, callback);
 		public static void ShowAchievementsUI() => Active.ShowAchievementsUI();
-		public static void ShowLeaderboardUI() => Active.ShowLeaderboardUI();
 	}
 }
