@@ -147,7 +147,6 @@ public static class Scenes
 
 		sm.shop_coin = Go("shop_coin", t, false).transform;
 		Lbl("title", sm.shop_coin, "COIN SHOP");
-		iap.adsRemoval_btn = Btn("adsRemoval_btn", sm.shop_coin, "REMOVE ADS");
 		iap.Dialog = dialog.transform;
 		iap.coin_txt = sm.coin_txt;
 
@@ -158,7 +157,7 @@ public static class Scenes
 		ads.video_txt = Lbl("video_txt", ads.transform);
 		ads.dailyBonus_btn = Go("dailyBonus_btn", ads.transform).transform;
 		ads.watchVideo_btn = Go("watchVideo_btn", ads.transform).transform;
-		ads.adsRemoval_btn = iap.adsRemoval_btn;
+		ads.adsRemoval_btn = iap.adsRemoval_btn = Btn("adsRemoval_btn", ads.transform, "REMOVE ADS");
 		ads.Dialog = dialog.transform;
 		ads.coin_txt = sm.coin_txt;
 		return t;

@@ -161,6 +161,9 @@ public class Session
 		if (!t.gameObject.activeSelf) return;
 		var x = t.GetComponent<Text>();
 		if (x != null && !string.IsNullOrEmpty(x.text)) Console.WriteLine(Path(t) + ": " + x.text.Replace("\n", "\\n"));
+		var l = t.GetComponent<LineRenderer>();
+		if (l != null && l.positionCount > 0)
+			Console.WriteLine(Path(t) + ": " + string.Join(" ", Enumerable.Range(0, l.positionCount).Select(i => l.GetPosition(i).x.ToString(CultureInfo.InvariantCulture) + "," + l.GetPosition(i).y.ToString(CultureInfo.InvariantCulture))));
 		for (int i = 0; i < t.childCount; i++) Show(t.GetChild(i));
 	}
 }

@@ -39,10 +39,9 @@ public class ComponentTests : PlayerTest
 		Start("FingerLine");
 		var line = Find<LineRenderer>();
 		line.GetComponent<FingerLine>().repeat = 0.5f;
-		Run("stroke " + string.Join(" ", Enumerable.Range(0, 140).Select(i => (100 + 2 * i) + "," + (500 + i))), "wait 2");
+		string o = Run("stroke " + string.Join(" ", Enumerable.Range(0, 140).Select(i => (100 + 2 * i) + "," + (500 + i))), "wait 2", "show");
 		// Sampled 1 s after the press, then every 0.5 s while held (frames 60, 90, 120), in world units.
-		Assert.Equal(new[] { (-320f, -400f), (-260f, -370f), (-200f, -340f) },
-			Enumerable.Range(0, line.positionCount).Select(i => (line.GetPosition(i).x, line.GetPosition(i).y)));
+		Assert.Contains(": -320,-400 -260,-370 -200,-340\n", o);
 	}
 
 	[Fact]

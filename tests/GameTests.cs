@@ -158,6 +158,10 @@ public class GameTests : GameSceneTest
 		Assert.Contains("Settings/setting/title: SETTINGS", Run("press GAME.openSettings", "show"));
 		Run("key escape");
 		Assert.True(On("Pause") && !On("Settings"));
+		o = Run("press GAME.openSettings", "press Option.openAudioSettings", "press Option.setMusicOnOff", "key escape", "key escape", "key escape");
+		Assert.False(G._paused);
+		Assert.DoesNotContain("[sound] resume", o);
+		Run("press GAME.PauseGame");
 		Assert.Contains("Dialog/message_txt: Restart Game?", Run("press GAME.restartGame", "show"));
 		Run("key escape");
 		Assert.True(On("Pause") && !On("Dialog"));

@@ -70,6 +70,7 @@ public class MenuTests : PlayerTest
 	{
 		string o = StartGame(0, "show");
 		Assert.Contains("[scene] Game", o);
+		Assert.True(Game_state.inst.sound != null);
 		Assert.Contains("Canvas/PU_Picker/coin_text: 0", o);
 		Assert.DoesNotContain("Canvas/Tutorial", o);
 		o = Start("Main_Menu", Menu, "press Main_Menu.Tutorial", "wait 0.1", "show");

@@ -60,20 +60,21 @@ public class ShopTests : PlayerTest
 		Assert.Contains("Dialog/message_txt: Purchase Cancelled", o);
 		Assert.Equal(0, Saved().coins);
 		Soomla.Store.SoomlaStore.PayNextPurchase("order-1");
-		o = Run("press Dialog.doOKClicked", "press IAPShop.buyIAP 1", "show");
+		o = Run("press Dialog.doOKClicked", "press IAPShop.buyIAP 1", "press SHOP_MENU.SHOP_open_ads", "show");
 		Assert.Contains("[tapjoy] purchase ", o);
 		Assert.Contains("[tapjoy] event PURCHASE coinpack2 player1 order-1", o);
 		Assert.Contains("Canvas/Shop/coin_txt: 17,000", o);
 		Assert.Equal(17000, Saved().coins);
-		Assert.Contains("adsRemoval_btn", o);
+		Assert.Contains("shop_ads/adsRemoval_btn", o);
 		Soomla.Store.SoomlaStore.PayNextPurchase("order-2");
 		o = Run("press IAPShop.buyIAP 3", "show");
 		Assert.Contains("[store] purchase paid removeads", o);
 		Assert.DoesNotContain("adsRemoval_btn", o);
 		Assert.True(Saved().isAdsRemoved);
-		o = Start("Main_Menu", "wait 3.5");
+		o = Start("Main_Menu", "wait 3.5", "press Main_Menu.openShop", "press SHOP_MENU.SHOP_open_ads", "show");
 		Assert.Contains("[sound] music sounds/music/m_menu", o);
 		Assert.DoesNotContain("interstitial", o);
+		Assert.DoesNotContain("adsRemoval_btn", o);
 	}
 
 	[Fact]

@@ -7,6 +7,10 @@ public class Sound_Engine : MonoBehaviour {
 	public AudioSource music;
 	private string bgm;
 
+	void Awake(){
+		Game_state.getInst().sound = this;
+	}
+
 	public void eventPlay(string path){
 		if (Game_state.getInst().isSFXOn) {
 			sfx.PlayOneShot(Resources.Load<AudioClip>(path));

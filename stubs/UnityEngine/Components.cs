@@ -39,10 +39,11 @@ namespace UnityEngine
 		public AudioClip clip;
 		public bool loop;
 		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; Console.WriteLine((loop ? "[sound] music " : "[sound] play ") + clip?.name); }
-		public void Stop() { isPlaying = false; Console.WriteLine("[sound] stop " + clip?.name); }
-		public void Pause() { isPlaying = false; Console.WriteLine("[sound] pause " + clip?.name); }
-		public void UnPause() { isPlaying = true; Console.WriteLine("[sound] resume " + clip?.name); }
+		bool paused;
+		public void Play() { paused = false; isPlaying = true; Console.WriteLine((loop ? "[sound] music " : "[sound] play ") + clip?.name); }
+		public void Stop() { paused = isPlaying = false; Console.WriteLine("[sound] stop " + clip?.name); }
+		public void Pause() { if (!isPlaying) return; paused = true; isPlaying = false; Console.WriteLine("[sound] pause " + clip?.name); }
+		public void UnPause() { if (!paused) return; paused = false; isPlaying = true; Console.WriteLine("[sound] resume " + clip?.name); }
 		public void PlayOneShot(AudioClip clip) => Console.WriteLine("[sound] play " + clip?.name);
 	}
 

@@ -69,6 +69,8 @@ namespace UnityEngine
 			next.Clear();
 			foreach (Action a in acts) Try(a, a.Method.DeclaringType?.Name + "." + a.Method.Name);
 			foreach (Behaviour b in Behaviours())
+				if (!b.awake && !b.destroyed && b.go.activeInHierarchy) { b.awake = true; Call(b, "Awake"); }
+			foreach (Behaviour b in Behaviours())
 				if (!b.started && Live(b))
 				{
 					b.started = true;

@@ -102,7 +102,7 @@ namespace UnityEngine
 	public class Component : Object
 	{
 		internal GameObject go;
-		internal bool started;
+		internal bool awake, started;
 		public GameObject gameObject => go;
 		public Transform transform => go.transform;
 		public string tag { get => go.tag; set => go.tag = value; }
