@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using PDollarGestureRecognizer;
@@ -13,11 +14,14 @@ public class ComponentTests : PlayerTest
 	public void Job26_GestureToolWritesTheTemplateResetsAndGoesBack()
 	{
 		const string file = "/sdcard/magictouch/testprobe.xml";
+		// On a device whose culture writes decimals with a comma.
+		var culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		try
 		{
-			Assert.Contains("InputCreate/path: " + file, Start("Gesture", "stroke 100,200 150,250 200,300 250,350", "type testprobe", "press InputCreate.add", "show"));
+			Assert.Contains("InputCreate/path: " + file, Start("Gesture", "stroke 100.5,200 150,250 200,300 250,350", "type testprobe", "press InputCreate.add", "show"));
 			var g = DataGestures.ReadGestureDataString(File.ReadAllText(file));
-			var drawn = new Gesture(new[] { new Point(640, 760, 1), new Point(690, 710, 1), new Point(740, 660, 1), new Point(790, 610, 1) }, "");
+			var drawn = new Gesture(new[] { new Point(640.5f, 760, 1), new Point(690, 710, 1), new Point(740, 660, 1), new Point(790, 610, 1) }, "");
 			Assert.Equal("testprobe", g.Name);
 			Assert.Equal(drawn.Points.Select(p => (p.X, p.Y)), g.Points.Select(p => (p.X, p.Y)));
 			var line = Find<LineRenderer>();
@@ -30,7 +34,7 @@ public class ComponentTests : PlayerTest
 			Assert.Equal(2, line.positionCount);
 			Assert.Contains("[scene] Main_Menu", Run("press InputCreate.back_MM", "wait 0.1"));
 		}
-		finally { File.Delete(file); }
+		finally { File.Delete(file); CultureInfo.CurrentCulture = culture; }
 	}
 
 	[Fact]

@@ -88,9 +88,9 @@ public class GameRuleTests : GameSceneTest
 		m.checkMission(Score: 100, Coin: 300, armorMathBot: 20);
 		Assert.Equal(new[] { 20, 300, 100 }, Saved().Progress);
 		Assert.False(On("Mission"));
-		// Kills and coins add up (capped at the goal), a score goal takes the last game's score; a goal met shows the panel.
+		// Kills and coins add up (capped at the goal), a score goal keeps the best game's score; a goal met shows the panel.
 		m.checkMission(Score: 50, Coin: 250, armorMathBot: 20);
-		Assert.Equal(new[] { 40, 500, 50 }, Saved().Progress);
+		Assert.Equal(new[] { 40, 500, 100 }, Saved().Progress);
 		Assert.Contains("Mission/title_txt: MISSION OBJECTIVE", Run("show"));
 		Run("press Mission.close");
 		m.checkMission(Score: 150, armorMathBot: 20);

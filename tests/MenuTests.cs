@@ -113,7 +113,7 @@ public class MenuTests : PlayerTest
 	{
 		string o = Start("Main_Menu", Menu, "press Main_Menu.openSettings", "press Option.openCredit", "show", "press Option.openCustCare");
 		Assert.Contains("Canvas/Settings/credit/title: CREDITS", o);
-		Assert.Matches(@"\[url\] https://studio\.example/support\.php\?.*&email=player@example\.com&deviceModel=Desktop\n", o);
+		Assert.Matches(@"\[url\] https://studio\.example/support\.php\?.*&email=player%40example\.com&deviceModel=Desktop\n", o);
 		o = Run("press Option.closeOtherOption", "press Option.loginLogoutGoogle", "press Option.openCustCare");
 		Assert.Matches(@"\[url\] \S+support\.php\?\S*&deviceModel=Desktop\n", o);
 		Assert.DoesNotContain("email=", o);

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System;
 using System.Xml;
 using System.IO;
+using System.Globalization;
 using PDollarGestureRecognizer;
 
 public class DataGestures : MonoBehaviour {
@@ -36,7 +37,9 @@ public class DataGestures : MonoBehaviour {
 		
 		foreach ( string gestureSet in gestureSets)
 		{
-			gestures.Add( ReadGestureDataString( gestureSet ) );
+			Gesture gesture = ReadGestureDataString( gestureSet );
+			if ( gesture != null )
+				gestures.Add( gesture );
 		}
 		
 		return gestures.ToArray();
@@ -82,8 +85,8 @@ public class DataGestures : MonoBehaviour {
 					case "Point":
 						points.Add( 
 							new Point( 
-								float.Parse( xmlReader[ "X" ] ),
-								float.Parse( xmlReader[ "Y" ] ),
+								float.Parse( xmlReader[ "X" ], CultureInfo.InvariantCulture ),
+								float.Parse( xmlReader[ "Y" ], CultureInfo.InvariantCulture ),
 								strokeID 
 								)
 							);
@@ -94,7 +97,9 @@ public class DataGestures : MonoBehaviour {
 		}
 		catch ( Exception e )
 		{
+			// A damaged template is left out, not read in part.
 			Debug.LogError( e.Message );
+			return null;
 		}
 		finally
 		{
@@ -489,11 +494,10 @@ public class DataGestures : MonoBehaviour {
 				lineArray[j].EndPoint = transPoints[j+1];
 			}
 		}
-		// Both loops stop at lineCounter-1, so the last segment is never tested. Every pair is
-		// visited twice, (i,j) and (j,i), so each crossing adds 2. This is why the checks
-		// elsewhere use "> 1".
-		for (int i = 0; i < lineCounter - 1; i++) {
-			for(int j = 0; j < lineCounter-1; j++){
+		// Every pair is visited twice, (i,j) and (j,i), so each crossing adds 2. This is why the
+		// checks elsewhere use "> 1".
+		for (int i = 0; i < lineCounter; i++) {
+			for(int j = 0; j < lineCounter; j++){
 				if (lineArray [i].StartPoint != lineArray [j].StartPoint && lineArray [i].EndPoint != lineArray [j].EndPoint) {
 					if(isLinesIntersect(lineArray[i],lineArray[j]))
 					{
@@ -526,11 +530,15 @@ public class DataGestures : MonoBehaviour {
 		if (checkPoints (L1.StartPoint, L2.StartPoint) || checkPoints (L1.StartPoint, L2.EndPoint) || checkPoints (L1.EndPoint, L2.StartPoint) || checkPoints (L1.EndPoint, L2.EndPoint)) {
 			return false;		}
 		
-		// Only the bounding boxes of the two segments are tested for overlap, so segments that are
-		// close but do not cross also count.
-		return ((Mathf.Max (L1.StartPoint.x, L1.EndPoint.x) >= Mathf.Min (L2.StartPoint.x, L2.EndPoint.x))
+		// The segments cross when the ends of each lie on opposite sides of the other, or on it.
+		// The bounding boxes must also overlap, for segments on one line.
+		return (side(L1, L2.StartPoint) * side(L1, L2.EndPoint) <= 0 && side(L2, L1.StartPoint) * side(L2, L1.EndPoint) <= 0)
+		        && ((Mathf.Max (L1.StartPoint.x, L1.EndPoint.x) >= Mathf.Min (L2.StartPoint.x, L2.EndPoint.x))
 		        && (Mathf.Max (L2.StartPoint.x, L2.EndPoint.x) >= Mathf.Min (L1.StartPoint.x, L1.EndPoint.x))
 		        && (Mathf.Max (L1.StartPoint.y, L1.EndPoint.y) >= Mathf.Min (L2.StartPoint.y, L2.EndPoint.y))
 		        && (Mathf.Max (L2.StartPoint.y, L2.EndPoint.y) >= Mathf.Min (L1.StartPoint.y, L1.EndPoint.y)));
+	}
+	private float side(myLine L, Vector3 point){
+		return (L.EndPoint.x - L.StartPoint.x) * (point.y - L.StartPoint.y) - (L.EndPoint.y - L.StartPoint.y) * (point.x - L.StartPoint.x);
 	}
 }

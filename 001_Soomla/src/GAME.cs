@@ -630,7 +630,7 @@ public class GAME : MonoBehaviour
                     GetComponent<CameraShake>().PlayShake(2f, 50f);
                     alpha_gameover.gameObject.SetActive(true);
                     isPlayShakeGameOver = true;
-                    int barang = Random.Range(0, 2);
+                    int barang = Random.Range(0, 3);
                     Game_state.getInst().sound.eventPlay(barang == 0 ? "sounds/sfx/sfx_enemy_land" :
                                                         barang == 1 ? "sounds/sfx/sfx_enemy_land_2" :
                                                         "sounds/sfx/sfx_enemy_land_3");

@@ -83,6 +83,7 @@ public class Game_state {
     public void GoogleSignIn(){
         PlayGamesClientConfiguration config = new PlayGamesClientConfiguration.Builder()
         .EnableSavedGames()
+        .RequestEmail()
         .Build();
         PlayGamesPlatform.InitializeInstance(config);
 

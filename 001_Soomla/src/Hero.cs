@@ -13,6 +13,7 @@ public class Hero : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		anim = GetComponent<Animator> ();
+		posX = destX = gameObject.transform.position.x;
 		posY = gameObject.transform.position.y;
 	}
 	

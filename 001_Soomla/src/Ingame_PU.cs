@@ -113,9 +113,9 @@ public class Ingame_PU : MonoBehaviour {
         {
 
             // Partway through the 20-monster burst (monster 14), the boost timer is re-armed for 3
-            // s and the flash plays. When that timer runs out, the slots are shown and
+            // s and the flash plays, once. When that timer runs out, the slots are shown and
             // waitForBoost clears.
-            if (numEnemyDrop == 14)
+            if (numEnemyDrop == 14 && boostTime <= 0f)
             {
                 boostTime = 3f;
                 playWhiteEffect(1.5f);

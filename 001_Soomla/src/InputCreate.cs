@@ -245,6 +245,8 @@ using PDollarGestureRecognizer;
 	
 		public void add()
 		{
+			// Nothing is saved before a stroke has been drawn.
+			if (GesturePoints == null) return;
 			string content = "";
 			newGestureName = inputName.text;
 			// The format has only two placeholders, so the timestamp is ignored and saving a name

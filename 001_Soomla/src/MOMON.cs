@@ -159,7 +159,7 @@ public class MOMON : MonoBehaviour {
                 speed -= 100;
 			} else {
 				// A combo continues if the previous kill was within 5 s. The combo bonus coin (5,
-				// or 10 doubled) is then overwritten by the per-kill coin in state 4.
+				// or 10 doubled) is added to the per-kill coin in state 4.
 				if (GAME_obj.comboOn && GAME_obj.comboTimer <= 5.0f) {
 					GAME_obj.comboNum++;
 					if(GAME_obj.maxCombo < GAME_obj.comboNum) {
@@ -173,7 +173,7 @@ public class MOMON : MonoBehaviour {
 					}
                     
 					// Destroy previous combo texts
-					for (int i = 0; i < GAME_obj.combo_parent.childCount; ++i) {
+					for (int i = GAME_obj.combo_parent.childCount - 1; i >= 0; --i) {
                         Transform child_temp = GAME_obj.combo_parent.GetChild(i);
 
 						// detach the child from the combo parent
@@ -244,11 +244,11 @@ public class MOMON : MonoBehaviour {
          
             if (GAME_obj.isDoubleCoin)
             {
-                set_coin(4);
+                set_coin(_coin + 4);
             }
             else
             {
-                set_coin(2);
+                set_coin(_coin + 2);
             }
 			GAME_obj.addCoins(_coin);
 			GAME_obj.setCoinAdded();
@@ -278,7 +278,7 @@ public class MOMON : MonoBehaviour {
 			break;
 
             // States 7 (electric) and 8 (shock) wait timeShock seconds, then resolve through state
-            // 2. Only state 7 resets the timer, so a second state 8 resolves on the next frame.
+            // 2, and reset the timer for the next wait.
             case 8:
                     timeShock -= Time.deltaTime;
 
@@ -305,6 +305,7 @@ public class MOMON : MonoBehaviour {
                             shock.gameObject.SetActive(true);
                         }
 
+                        timeShock = 0.5f;
                         set_State(2);
                     }
                 break;

@@ -474,7 +474,7 @@ public class Mission : MonoBehaviour {
 
 	/// <summary>
 	/// Called at the end of a game with that game's totals. Score, combo, power-up and QTE counts
-	/// replace the stored progress, which keeps the best single game only while the goal is unmet.
+	/// keep the best single game while the goal is unmet.
 	/// Coins and bot kills add up across games. For example, 120 stored coins plus 100 earned is
 	/// 220, which is capped at 200 on level 1.
 	/// </summary>
@@ -509,7 +509,7 @@ public class Mission : MonoBehaviour {
 			switch (MISSION_LEVEL[level, i]) {
 			case MISSION_COLLECT_SCORE:
 				if(progress[i] < MISSION_LEVEL_AMOUNT[level, i]) {
-					progress[i] = Score;
+					progress[i] = Mathf.Max(progress[i], Score);
 					notSaveFile = true;
 				}
 				if(progress[i] >= MISSION_LEVEL_AMOUNT[level, i]) {
@@ -524,7 +524,7 @@ public class Mission : MonoBehaviour {
 				break;				
 			case MISSION_GET_COMBO:
 				if(progress[i] < MISSION_LEVEL_AMOUNT[level, i]) {
-					progress[i] = Combo;
+					progress[i] = Mathf.Max(progress[i], Combo);
 					notSaveFile = true;
 				}
 				if(progress[i] >= MISSION_LEVEL_AMOUNT[level, i]) {
@@ -554,7 +554,7 @@ public class Mission : MonoBehaviour {
 				break;				
 			case MISSION_USE_POWERUP:
 				if(progress[i] < MISSION_LEVEL_AMOUNT[level, i]) {
-					progress[i] = powerup;
+					progress[i] = Mathf.Max(progress[i], powerup);
 					notSaveFile = true;
 				}
 				if(progress[i] >= MISSION_LEVEL_AMOUNT[level, i]) {
@@ -569,7 +569,7 @@ public class Mission : MonoBehaviour {
 				break;				
 			case MISSION_FINISH_QTE:
 				if(progress[i] < MISSION_LEVEL_AMOUNT[level, i]) {
-					progress[i] = qteNum;
+					progress[i] = Mathf.Max(progress[i], qteNum);
 					notSaveFile = true;
 				}
 				if(progress[i] >= MISSION_LEVEL_AMOUNT[level, i]) {

@@ -36,9 +36,9 @@ public class Option : MonoBehaviour {
 		
 		// The email is only added to the support link when a user is signed in.
 		if(Social.localUser.authenticated) {
-			url += "&email=" + Game_state.getInst().email;
+			url += "&email=" + System.Uri.EscapeDataString(Game_state.getInst().email);
 		}
-		url += "&deviceModel=" + SystemInfo.deviceModel;
+		url += "&deviceModel=" + System.Uri.EscapeDataString(SystemInfo.deviceModel);
 		
 		Application.OpenURL("https://studio.example/support.php" + url);
 	}
@@ -121,6 +121,7 @@ public class Option : MonoBehaviour {
 		this.gameObject.SetActive(false);
 		setting.gameObject.SetActive(true);
 		audioSetting.gameObject.SetActive(false);
+		help.gameObject.SetActive(false);
 		credit.gameObject.SetActive(false);
 	}
 	

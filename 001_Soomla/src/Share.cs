@@ -26,14 +26,15 @@ public class Share : MonoBehaviour {
 		// The PNG is written under a timestamped name, one file per second, so repeated shares
 		// within the same second overwrite each other.
 		byte[] dataToSave = screenTexture.EncodeToPNG();
+		Destroy(screenTexture);
 		
 		string destination = Path.Combine(Application.persistentDataPath, System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");
 		File.WriteAllBytes(destination, dataToSave);
 		
-		// The shared stream points at this score.png under persistentDataPath, not at the
-		// timestamped file written above.
+		// The shared stream points at the timestamped file written above, which is complete
+		// before the intent is sent.
 		Application.CaptureScreenshot("score.png");
-		string pathToImage = Application.persistentDataPath + "/score.png" ;
+		string pathToImage = destination;
 		
 		// The intent is built through Android Java calls, so it is skipped in the Editor, where no
 		// Android activity exists.
@@ -49,7 +50,7 @@ public class Share : MonoBehaviour {
 			
 			intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), "Defeat my score and prove your skill. Download app in https://play.google.com/store/apps/details?id=com.dorrivio.jetpackkraepelin.android");
 			intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
-			intentObject.Call<AndroidJavaObject> ("setType", "image/jpeg");
+			intentObject.Call<AndroidJavaObject> ("setType", "image/png");
 			
 			//get the current activity for the application
 			AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");

@@ -3,10 +3,14 @@ namespace GooglePlayGames.BasicApi
 {
 	public struct PlayGamesClientConfiguration
 	{
+		public bool requestEmail;
+
 		public class Builder
 		{
+			bool email;
 			public Builder EnableSavedGames() { return this; }
-			public PlayGamesClientConfiguration Build() { return new PlayGamesClientConfiguration(); }
+			public Builder RequestEmail() { email = true; return this; }
+			public PlayGamesClientConfiguration Build() { return new PlayGamesClientConfiguration { requestEmail = email }; }
 		}
 	}
 }

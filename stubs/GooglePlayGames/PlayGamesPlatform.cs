@@ -1,4 +1,4 @@
-// Stand-in for the Google Play Games plugin's PlayGamesPlatform (GooglePlayGames): one local player (env PLAYGAMES_USER_ID/_NAME/_EMAIL), leaderboards and achievements kept in memory.
+// Stand-in for the Google Play Games plugin's PlayGamesPlatform (GooglePlayGames): one local player (env PLAYGAMES_USER_ID/_NAME/_EMAIL, the email only when requested), leaderboards and achievements kept in memory.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,13 +17,16 @@ namespace GooglePlayGames
 		readonly List<string> achievements = new List<string>();
 
 		public static PlayGamesPlatform Instance { get { return inst ?? (inst = new PlayGamesPlatform()); } }
-		public static void InitializeInstance(PlayGamesClientConfiguration config) { }
+		PlayGamesClientConfiguration config;
+
+		public static void InitializeInstance(PlayGamesClientConfiguration config) { Instance.config = config; }
 		public static void Activate() { Social.Active = Instance; }
 		public static void Reset() { inst = null; Social.Active = new Local(); }
 
 		public ILocalUser localUser { get { return user; } }
 		public ISavedGameClient SavedGame { get; } = new SavedGameClient();
-		public string GetUserEmail() { return user.email; }
+		// The email is only given when the configuration asked for it.
+		public string GetUserEmail() { return config.requestEmail ? user.email : ""; }
 		public string GetUserId() { return user.id; }
 		public void SignOut() { user.authenticated = false; user.id = user.userName = user.email = null; Console.WriteLine("[playgames] signed out"); }
 

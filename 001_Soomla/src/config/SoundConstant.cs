@@ -16,7 +16,7 @@ namespace config
         /// constant too.
         /// </summary>
         public const string SFX_CHIP_THROW = "sfx/sfx_chip_throw";
-        public const string SFX_ALL_IN = "sfx/sfx/all_in";
+        public const string SFX_ALL_IN = "sfx/sfx_all_in";
         public const string SFX_CLICK = "sfx/sfx_click";
         public const string SFX_PASS = "sfx/sfx_pass";
         public const string SFX_CANCEL = "sfx/sfx_cancel";
