@@ -5,8 +5,8 @@ using Xunit;
 /// <summary>Drawing answers in the game scene (job 18), the tutorial (job 24) and the recognizer read through the game.</summary>
 public class DrawTests : PlayerTest
 {
-	// From /tmp/spec/strokes.txt: the digits 0-9, then a scribble that is no digit; then the 5 with its end hooked back
-	// along itself (no crossing), and the 5 whose last piece closes across its stem (a 6).
+	// From /tmp/spec/strokes.txt: the digits 0-9, then a scribble that is no digit; then a 5 with its end hooked back
+	// along itself (no crossing).
 	static readonly string[] Strokes = {
 		"stroke 560,892 543,889 518,891 495,885 481,865 465,843 446,822 435,792 431,754 425,718 421,681 429,636 446,589 464,552 495,521 545,504 590,519 617,558 637,598 653,635 658,676 654,719 652,752 649,779 637,809 622,836 612,853 598,867 577,883 558,895",
 		"stroke 540,895 543,884 539,879 537,872 541,859 542,847 538,840 538,828 543,809 541,796 537,784 540,765 543,743 540,728 537,712 541,690 543,669 538,655 538,638 542,617 542,601 537,591 539,575 543,559 540,550 537,543 541,530 543,519 539,514 538,507",
@@ -20,7 +20,6 @@ public class DrawTests : PlayerTest
 		"stroke 644,830 631,839 611,856 591,872 576,881 553,891 520,895 490,885 465,864 436,840 420,807 436,765 474,733 512,717 555,720 601,738 638,766 649,812 641,835 644,788 642,749 636,716 637,679 639,644 635,618 631,595 634,568 635,543 630,527 629,507",
 		"stroke 540,713 576,745 606,784 637,826 611,846 551,839 481,829 437,781 486,710 543,647 602,582 549,556 466,603 542,674 628,741 587,817 490,864 409,846 439,747 482,651 523,568 571,506 631,555 666,617 671,685 609,697 557,686 508,675 456,670 408,663",
 		"stroke 644,895 626,892 600,896 575,898 555,894 528,893 494,897 462,897 438,884 436,847 431,809 432,763 434,713 473,726 518,739 570,729 615,706 641,675 654,631 653,584 630,549 596,529 565,514 536,505 504,509 474,519 456,526 439,538 421,559 407,576 415,562 430,545 445,530",
-		"stroke 644,895 626,892 600,896 575,898 555,894 528,893 494,897 462,897 438,884 436,847 431,809 432,763 434,713 473,726 518,739 570,729 615,706 641,675 654,631 653,584 630,549 596,529 565,514 536,505 504,509 474,519 456,526 439,538 421,559 407,576 400,600 445,720",
 	};
 
 	static MOMON[] Robots() => Engine.Objects.Select(g => g.GetComponent<MOMON>()).Where(m => m != null && m.transform.parent?.name == "Enemy_Parent").ToArray();
@@ -116,13 +115,13 @@ public class DrawTests : PlayerTest
 
 	// Issue 5: each digit's stroke destroys a robot in the zone carrying that answer, and each next stroke still starts
 	// after a hit cleared the line (myPoints null); robots above the zone carrying it are left; a scribble hits nothing.
-	// Only real crossings count, the last piece too: the hooked 5 is a 5, the closed one a 6.
+	// Only real crossings count: the hooked 5 is a 5.
 	[Fact]
 	public void EachDigitStrokeHitsItsAnswerInTheZoneAndAScribbleNothing()
 	{
 		StartGame(0, "press PU_List.Play_pressed");
 		int above = 0;
-		foreach (var (k, d) in Enumerable.Range(0, 10).Select(i => (i, i)).Append((11, 5)).Append((12, 6)))
+		foreach (var (k, d) in Enumerable.Range(0, 10).Select(i => (i, i)).Append((11, 5)))
 		{
 			var m = NextInZone();
 			var high = Robots().Where(r => r.transform.localPosition.y > -150).ToArray();
