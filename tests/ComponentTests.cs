@@ -5,13 +5,13 @@ using PDollarGestureRecognizer;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The gesture tool, FingerLine, the hero and the prefabs no script places (jobs 26-31).</summary>
+/// <summary>The gesture tool, FingerLine, the hero and the prefabs no script places.</summary>
 public class ComponentTests : PlayerTest
 {
 	static T Find<T>() where T : Component => Engine.Objects.Select(g => g.GetComponent<T>()).First(c => c != null);
 
 	[Fact]
-	public void Job26_GestureToolWritesTheTemplateResetsAndGoesBack()
+	public void GestureToolWritesTheTemplateResetsAndGoesBack()
 	{
 		const string file = "/sdcard/magictouch/testprobe.xml";
 		// On a device whose culture writes decimals with a comma.
@@ -38,7 +38,7 @@ public class ComponentTests : PlayerTest
 	}
 
 	[Fact]
-	public void Job27_FingerLineSamplesTheHeldMouseEveryRepeatSeconds()
+	public void FingerLineSamplesTheHeldMouseEveryRepeatSeconds()
 	{
 		Start("FingerLine");
 		var line = Find<LineRenderer>();
@@ -49,7 +49,7 @@ public class ComponentTests : PlayerTest
 	}
 
 	[Fact]
-	public void Job28_HeroWalksToTheTargetStandsWhenPausedAndTakesItsPose()
+	public void HeroWalksToTheTargetStandsWhenPausedAndTakesItsPose()
 	{
 		StartGame(0, "press PU_List.Play_pressed");
 		var hero = Find<Hero>();
@@ -76,7 +76,7 @@ public class ComponentTests : PlayerTest
 	}
 
 	[Fact]
-	public void Job29_PowerUpFallsSlowerInSlowMotionShowsItsSumAndLeaves()
+	public void PowerUpFallsSlowerInSlowMotionShowsItsSumAndLeaves()
 	{
 		StartGame(0, "press PU_List.Play_pressed");
 		var p = s.Place("Power_Up", 0, -600);
@@ -92,7 +92,7 @@ public class ComponentTests : PlayerTest
 	}
 
 	[Fact]
-	public void Job30_QteBonusLandsOpensAndStartsTheTrueFalseRound()
+	public void QteBonusLandsOpensAndStartsTheTrueFalseRound()
 	{
 		StartGame(0, "press PU_List.Play_pressed");
 		var q = s.Place("qte_bonus", 200, -500);
@@ -110,7 +110,7 @@ public class ComponentTests : PlayerTest
 	}
 
 	[Fact]
-	public void Job31_TestAnimPlaysItsDestroyAnimation()
+	public void TestAnimPlaysItsDestroyAnimation()
 	{
 		StartGame(0);
 		var a = s.Place("TestAnim", 0, 0).GetComponent<Animator>();

@@ -2,10 +2,10 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Drawing answers in the game scene (job 18), the tutorial (job 24) and the recognizer read through the game.</summary>
+/// <summary>Drawing answers in the game scene, the tutorial and the recognizer read through the game.</summary>
 public class DrawTests : PlayerTest
 {
-	// From /tmp/spec/strokes.txt: the digits 0-9, then a scribble that is no digit; then a 5 with its end hooked back
+	// The digits 0-9, then a scribble that is no digit; then a 5 with its end hooked back
 	// along itself (no crossing).
 	static readonly string[] Strokes = {
 		"stroke 560,892 543,889 518,891 495,885 481,865 465,843 446,822 435,792 431,754 425,718 421,681 429,636 446,589 464,552 495,521 545,504 590,519 617,558 637,598 653,635 658,676 654,719 652,752 649,779 637,809 622,836 612,853 598,867 577,883 558,895",
@@ -43,7 +43,7 @@ public class DrawTests : PlayerTest
 	}
 
 	[Fact]
-	public void Job18_DrawingAnswersDestroysRobotsUntilOneLands()
+	public void DrawingAnswersDestroysRobotsUntilOneLands()
 	{
 		StartGame(0, "press PU_List.Play_pressed");
 		MOMON armored = null;
@@ -82,7 +82,7 @@ public class DrawTests : PlayerTest
 	}
 
 	[Fact]
-	public void Job24_TutorialWalksItsStepsAndTurnsItselfOff()
+	public void TutorialWalksItsStepsAndTurnsItselfOff()
 	{
 		Assert.Contains("Canvas/Tutorial/dialog_welcome", Start("Main_Menu", "wait 3.5", "press Main_Menu.Play_Game", "wait 0.1", "show"));
 		var t = Engine.Objects.Select(g => g.GetComponent<Tutorial>()).First(x => x != null);
@@ -113,7 +113,7 @@ public class DrawTests : PlayerTest
 		Assert.False(Saved().Tutorial_on);
 	}
 
-	// Issue 5: each digit's stroke destroys a robot in the zone carrying that answer, and each next stroke still starts
+	// Each digit's stroke destroys a robot in the zone carrying that answer, and each next stroke still starts
 	// after a hit cleared the line (myPoints null); robots above the zone carrying it are left; a scribble hits nothing.
 	// Only real crossings count: the hooked 5 is a 5.
 	[Fact]

@@ -137,7 +137,7 @@ public class GameRuleTests : GameSceneTest
 	}
 
 	[Fact]
-	public void Issue7_ArmoredRobotBlastedCountsOnce()
+	public void ArmoredRobotBlastedCountsOnce()
 	{
 		Play(st => { st.coins = 1000; st.PU_Have[1] = 1; st.PU_Slot = new[] { 1, -1, -1 }; },
 			"press PU_List.Play_pressed", "press Ingame_PU.PU_BoostPressed");

@@ -91,7 +91,7 @@ public class GameTests : GameSceneTest
 	[Fact]
 	public void PowerUpsFromSlots_LaserSlowBlast_WithCooldowns()
 	{
-		// Laser Beam in slot 0 (issue 7, slip 2: its cooldown is its own 240 s, not Slow Calculation's 145 s).
+		// Laser Beam in slot 0 (its cooldown is its own 240 s, not Slow Calculation's 145 s).
 		Play(st => { st.PU_Have = new[] { 1, 1, 1, 0, 0, 0, 0 }; st.PU_Slot = new[] { 2, 0, 1 }; }, "press PU_List.Play_pressed", "wait 0.5",
 			"press Ingame_PU.PU_Pressed 0", "wait 1");
 		Assert.True(G.isBurn);
