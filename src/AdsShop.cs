@@ -34,15 +34,15 @@ public class AdsShop : MonoBehaviour {
 		// claimed 3.5 hours ago gives 12 - 3.5 = 8.5, shown as 8.
 		int hours = (int)Math.Max( ((double)12 - (now - SaveData.getInst().CurrentSave.lastBonus).TotalHours), 1);
 		if((now - SaveData.getInst().CurrentSave.lastBonus).TotalHours >= 12){
-			reward_txt.text = "Your Free Coin Gift is Ready. Get it Now!";
+			reward_txt.text = TEXT.DAILY_COIN_READY;
 		}else{
-			reward_txt.text = "Please Wait " + hours + " Hour(s) to Get Free Coins";
+			reward_txt.text = TEXT.WAIT_DAILY_COIN + hours + TEXT.WAIT_DAILY_COIN_2;
 		}
 
 		if (Game_state.getInst ().adsHandler.isVideoAvailable()) {
-			video_txt.text = "Watch Video to Get "+300 +" Coins?";
+			video_txt.text = TEXT.WATCH_VIDEO+300 +TEXT.COIN_2;
 		}else{
-			video_txt.text = "There's no Video Reward at this time";
+			video_txt.text = TEXT.NO_VIDEO;
 		}
 
 	}
@@ -62,8 +62,8 @@ public class AdsShop : MonoBehaviour {
 			coin_txt.text = TEXT.CoinFormat (SaveData.getInst ().getCoins ());
 			// The timestamp was just set to now, so this always evaluates to 12 hours.
 			int hours = (int)Math.Max( ((double)12 - (now - SaveData.getInst().CurrentSave.lastBonus).TotalHours), 1);
-			reward_txt.text = "Please Wait " + hours + " Hour(s) to Get Free Coins";
-			Dialog.GetComponent<Dialog> ().initDialog ("You Got " +500 +" Coins!",null, null, null);
+			reward_txt.text = TEXT.WAIT_DAILY_COIN + hours + TEXT.WAIT_DAILY_COIN_2;
+			Dialog.GetComponent<Dialog> ().initDialog (TEXT.GET_DAILY_COIN +500 +TEXT.COIN,null, null, null);
 		}
 	}
 
@@ -87,7 +87,7 @@ public class AdsShop : MonoBehaviour {
 		SaveData.getInst().addCoins(300);
 		SaveData.getInst().SaveGame(SaveData.getInst().CurrentSave);
 		coin_txt.text = TEXT.CoinFormat (SaveData.getInst ().getCoins ());
-		Dialog.GetComponent<Dialog> ().initDialog ("You Got " +300 +" Coins!",null, null, null);
+		Dialog.GetComponent<Dialog> ().initDialog (TEXT.GET_DAILY_COIN +300 +TEXT.COIN,null, null, null);
 	}
 
 }

@@ -500,7 +500,7 @@ public class GAME : MonoBehaviour
                 gameoverInGame++;
                 if (Game_state.getInst().adsHandler.isVideoAvailable() && gameoverInGame == 1)
                 {
-                    Dialog.GetComponent<Dialog>().initDialog("Oh No!You are Defeated!\nWatch Video to Continue Your Battle?",
+                    Dialog.GetComponent<Dialog>().initDialog(TEXT.WATCH_VIDEO_CONTINUE,
                         doWatchVideo, doEffect_GameOver, null);
                 }
                 else
@@ -707,7 +707,7 @@ public class GAME : MonoBehaviour
 
     private void doGetRewardVideo()
     {
-        Dialog.GetComponent<Dialog>().initDialog("You are Fully Repaired!\nDestroy Them All!", null, null, continueGame);
+        Dialog.GetComponent<Dialog>().initDialog(TEXT.SUCCESS_WATCH, null, null, continueGame);
     }
 
     /// <summary>
@@ -1117,7 +1117,7 @@ public class GAME : MonoBehaviour
     public void restartGame()
     {
         Game_state.getInst().sound.eventPlay("sounds/sfx/sfx_click");
-        Dialog.GetComponent<Dialog>().initDialog("Restart Game?", () => doGame_Restart(false), null, null);
+        Dialog.GetComponent<Dialog>().initDialog(TEXT.RESTARTGAME, () => doGame_Restart(false), null, null);
     }
 
 	public void doGame_Restart(bool endGame=true){
@@ -1222,7 +1222,7 @@ public class GAME : MonoBehaviour
     public void backToMainMenu()
     {
         Game_state.getInst().sound.eventPlay("sounds/sfx/sfx_click");
-        Dialog.GetComponent<Dialog>().initDialog("Are You Sure You Want To Quit?\nCurrent Progress will not be saved.",doBackToMM,null, null);
+        Dialog.GetComponent<Dialog>().initDialog(TEXT.BACKTOMM,doBackToMM,null, null);
     }
 
     public void doBackToMM()

@@ -71,6 +71,6 @@ public class Help : MonoBehaviour {
         temp.transform.localPosition = new Vector3(0, 0, 0);
 
         // Change Title Text
-        title.text = "EXAMPLE HOW TO DRAW " + help_page;
+        title.text = TEXT.HOWTODRAW + help_page;
     }
 }

@@ -165,7 +165,7 @@ public class IAPShop : MonoBehaviour
     {
        
         Game_state.getInst().sound.eventPlay("sounds/sfx/sfx_cancel");
-        Dialog.GetComponent<Dialog>().initDialog("You need to Login to Google Account\n with the correct payment method");
+        Dialog.GetComponent<Dialog>().initDialog(TEXT.LOGIN_GOOGLE);
     }
     public void onMarketPurchaseStarted(PurchasableVirtualItem pvi)
     {
@@ -175,7 +175,7 @@ public class IAPShop : MonoBehaviour
     public void onMarketPurchaseCancelled(PurchasableVirtualItem pvi)
     {
         Game_state.getInst().sound.eventPlay("sounds/sfx/sfx_cancel");
-        Dialog.GetComponent<Dialog>().initDialog("Purchase Cancelled");
+        Dialog.GetComponent<Dialog>().initDialog(TEXT.PURCHASE_CANCEL);
 
         Tapjoy.TrackEvent("ECONOMY", "google_on_market_cancelled", 1);
     }

@@ -136,7 +136,7 @@ public class Main_Menu : MonoBehaviour {
 			SaveData.getInst().CurrentSave.loginTimes = 0;
 			SaveData.getInst().CurrentSave.everShowRateGame = true;
 			TapjoyUnity.Tapjoy.TrackEvent("UI", "rate_game_show", 1);
-			Dialog.GetComponent<Dialog>().initDialog("Do you love this game?", doRateGame, null, null);
+			Dialog.GetComponent<Dialog>().initDialog(TEXT.RATEGAME, doRateGame, null, null);
 		}
 		// Saves on every counted login so the counter survives restarts.
 		SaveData.getInst().SaveGame(SaveData.getInst().CurrentSave);
@@ -205,7 +205,7 @@ public class Main_Menu : MonoBehaviour {
 	public void quitGame()
 	{
 		Game_state.getInst ().sound.eventPlay ("sounds/sfx/sfx_click");
-		Dialog.GetComponent<Dialog>().initDialog("Are You Sure You Want To Quit?",doQuit,null,null);
+		Dialog.GetComponent<Dialog>().initDialog(TEXT.QUITGAME,doQuit,null,null);
 	}
 
 	void doQuit()

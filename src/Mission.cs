@@ -279,8 +279,8 @@ public class Mission : MonoBehaviour {
 		Mission2_img.gameObject.SetActive(true);
 		Mission3_img.gameObject.SetActive(true);
 
-		title_txt.text = "NEW MISSION";
-		level_txt.text = "LEVEL " + level;
+		title_txt.text = TEXT.NEW_MISSION;
+		level_txt.text = TEXT.LEVEL + level;
 		Mission1_txt.text = GetMissionText(level, 0);
 		Mission2_txt.text = GetMissionText(level, 1);
 		Mission3_txt.text = GetMissionText(level, 2);
@@ -313,8 +313,8 @@ public class Mission : MonoBehaviour {
 		this.gameObject.SetActive(true);
 
 		allLevel.gameObject.SetActive(true);
-		title_txt.text = "MISSION OBJECTIVE";
-		level_txt.text = "LEVEL " + (level-1);
+		title_txt.text = TEXT.MISSION_OBJECTIVE;
+		level_txt.text = TEXT.LEVEL + (level-1);
 		Mission1_txt.gameObject.SetActive(false);
 		Mission2_txt.gameObject.SetActive(false);
 		Mission3_txt.gameObject.SetActive(false);
@@ -366,9 +366,9 @@ public class Mission : MonoBehaviour {
 		int[] progress = SaveData.getInst().CurrentSave.Progress;
 		this.gameObject.SetActive(true);
 
-		title_txt.text = (doOK == null) ? "MISSION OBJECTIVE" : "MISSION COMPLETE";
+		title_txt.text = (doOK == null) ? TEXT.MISSION_OBJECTIVE : TEXT.MISSION_COMPLETE;
 
-		level_txt.text = (level > 0) ? "LEVEL " + level : "";
+		level_txt.text = (level > 0) ? TEXT.LEVEL + level : "";
 		// Level 0 has only the tutorial goal, so slots 2 and 3 stay hidden.
 		bool tuteDone = level > 0 ? true : false;
 
@@ -399,7 +399,7 @@ public class Mission : MonoBehaviour {
 		// The "Current" line only appears for partial progress: hidden at 0, and replaced by the
 		// check mark once the goal is reached.
 		Current1_txt.gameObject.SetActive(ppLv ? !ppLv_up : progress[0] > 0 && progress[0] < MISSION_LEVEL_AMOUNT[level, 0]);
-		Current1_txt.text = "Current : " + (ppLv ? (SaveData.getInst().CurrentSave.PU_percentage[MISSION_LEVEL_AMOUNT[level, 0]] + 1) : progress[0]);	
+		Current1_txt.text = TEXT.CURRENT + (ppLv ? (SaveData.getInst().CurrentSave.PU_percentage[MISSION_LEVEL_AMOUNT[level, 0]] + 1) : progress[0]);	
 		
 		ppLv = (MISSION_LEVEL[level, 1] == MISSION_UPGRADE_POWERUP_LV3 || MISSION_LEVEL[level, 1] == MISSION_UPGRADE_POWERUP_LV5);
 		ppLv_up = false;
@@ -416,7 +416,7 @@ public class Mission : MonoBehaviour {
 		}
 
 		Current2_txt.gameObject.SetActive(ppLv ? !ppLv_up : progress[1] > 0 && progress[1] < MISSION_LEVEL_AMOUNT[level, 1]);
-		Current2_txt.text = "Current : " + (ppLv ? (SaveData.getInst().CurrentSave.PU_percentage[MISSION_LEVEL_AMOUNT[level, 1]] + 1) : progress[1]);
+		Current2_txt.text = TEXT.CURRENT + (ppLv ? (SaveData.getInst().CurrentSave.PU_percentage[MISSION_LEVEL_AMOUNT[level, 1]] + 1) : progress[1]);
 		
 		ppLv = (MISSION_LEVEL[level, 2] == MISSION_UPGRADE_POWERUP_LV3 || MISSION_LEVEL[level, 2] == MISSION_UPGRADE_POWERUP_LV5);
 		ppLv_up = false;
@@ -433,7 +433,7 @@ public class Mission : MonoBehaviour {
 		}
 
 		Current3_txt.gameObject.SetActive(ppLv ? !ppLv_up : progress[2] > 0 && progress[2] < MISSION_LEVEL_AMOUNT[level, 2]);
-		Current3_txt.text = "Current : " + (ppLv ? (SaveData.getInst().CurrentSave.PU_percentage[MISSION_LEVEL_AMOUNT[level, 2]] + 1) : progress[2]);
+		Current3_txt.text = TEXT.CURRENT + (ppLv ? (SaveData.getInst().CurrentSave.PU_percentage[MISSION_LEVEL_AMOUNT[level, 2]] + 1) : progress[2]);
 		
 		//รางวัล
 		reward.gameObject.SetActive(true);

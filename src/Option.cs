@@ -20,7 +20,7 @@ public class Option : MonoBehaviour {
 
 	void Start () {
 		// Sets the button text from the platform's sign-in state when the panel starts.
-		login_txt.text = Social.localUser.authenticated ? "LOGOUT" : "LOGIN";
+		login_txt.text = Social.localUser.authenticated ? TEXT.LOGOUT : TEXT.LOGIN;
 	}
 	
 	void Update () {
@@ -80,7 +80,7 @@ public class Option : MonoBehaviour {
 			Social.localUser.Authenticate((bool success) => {
 				if(success) {
 					Game_state.getInst().isLoginGoogle = true;
-					login_txt.text = "LOGOUT";
+					login_txt.text = TEXT.LOGOUT;
 				}
 
 				SaveData.getInst().LoadSavedGame(null);				
@@ -89,7 +89,7 @@ public class Option : MonoBehaviour {
 		else {
 			((PlayGamesPlatform)Social.Active).SignOut();
 			Game_state.getInst().isLoginGoogle = false;
-			login_txt.text = "LOGIN";	            
+			login_txt.text = TEXT.LOGIN;	            
 			// After sign-out the game starts over on fresh local data.
 			SaveData.getInst().createNewLocalData();
 		}

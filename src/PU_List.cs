@@ -105,7 +105,7 @@ public class PU_List : MonoBehaviour {
 			use_PU(pu);
 		}else{
 			Game_state.getInst().sound.eventPlay("sounds/sfx/sfx_cancel");
-			dialog.initDialog("Not Enough Coins\nDo you want to buy now?",new Dialog.DoYesButton(buyCoin) ,new Dialog.DoNoButton(checkVideoAvailable),null);
+			dialog.initDialog(TEXT.NOT_ENOUGH_COIN,new Dialog.DoYesButton(buyCoin) ,new Dialog.DoNoButton(checkVideoAvailable),null);
 		}
 	}
 	private void use_PU(int pu){
@@ -176,7 +176,7 @@ public class PU_List : MonoBehaviour {
 
 	public void checkVideoAvailable(){
 		if (Game_state.getInst().adsHandler.isVideoAvailable()) {
-			dialog.GetComponent<Dialog>().initDialog("Watch video to get free coins?",new Dialog.DoYesButton(watchVideo),null,null);
+			dialog.GetComponent<Dialog>().initDialog(TEXT.WATCH_VIDEO_QUESTION,new Dialog.DoYesButton(watchVideo),null,null);
 		}
 	}
 
@@ -194,6 +194,6 @@ public class PU_List : MonoBehaviour {
 		SaveData.getInst().SaveGame(SaveData.getInst().CurrentSave);
 		init();
 		coin_text.text = TEXT.CoinFormat(SaveData.getInst().getCoins());
-		dialog.GetComponent<Dialog>().initDialog("You Got "+300+" Coins!",null,null,null);
+		dialog.GetComponent<Dialog>().initDialog(TEXT.GET_DAILY_COIN+300+TEXT.COIN,null,null,null);
 	}
 }

@@ -145,7 +145,7 @@ public class PU_Shop : MonoBehaviour {
         if (SaveData.getInst().CurrentSave.PU_percentage[index_selected] >= MAX_LV_PU)
         {
             buttonUpgrade.GetComponent<Image>().color = new Color(0.3529412f, 0.3254902f, 0.5647059f);
-            upgradePrice.text = "MAXIMUM";
+            upgradePrice.text = TEXT.MAXIMUM;
         }
         else
         {
@@ -204,12 +204,12 @@ public class PU_Shop : MonoBehaviour {
         if (SaveData.getInst().getCoins() >= PU_UpgradePrice[index_selected, SaveData.getInst().CurrentSave.PU_percentage[index_selected]])
         {
             Game_state.getInst().sound.eventPlay("sounds/sfx/sfx_click");
-            Dialog.GetComponent<Dialog>().initDialog("Do you want to upgrade " + PU_Name[index_selected] + " Power Up?", upgrade_PU);
+            Dialog.GetComponent<Dialog>().initDialog(TEXT.UPGRADE_SHOP + PU_Name[index_selected] + TEXT.POWERUP_QUESTION, upgrade_PU);
         }
         else
         {
             Game_state.getInst().sound.eventPlay("sounds/sfx/sfx_cancel");
-            Dialog.GetComponent<Dialog>().initDialog("Not Enough Coins\nDo you want to buy now?", buyCoin, checkVideoAvailable);
+            Dialog.GetComponent<Dialog>().initDialog(TEXT.NOT_ENOUGH_COIN, buyCoin, checkVideoAvailable);
         }
         
     }
@@ -220,12 +220,12 @@ public class PU_Shop : MonoBehaviour {
         if (SaveData.getInst().getCoins() >= PU_BuyPrice[index_selected, SaveData.getInst().CurrentSave.PU_percentage[index_selected]])
         {
             Game_state.getInst().sound.eventPlay("sounds/sfx/sfx_click");
-            Dialog.GetComponent<Dialog>().initDialog("Do you want to buy " + PU_Name[index_selected] + " Power Up?", buy_PU);
+            Dialog.GetComponent<Dialog>().initDialog(TEXT.BUY_SHOP + PU_Name[index_selected] + TEXT.POWERUP_QUESTION, buy_PU);
         }
         else
         {
             Game_state.getInst().sound.eventPlay("sounds/sfx/sfx_cancel");
-            Dialog.GetComponent<Dialog>().initDialog("Not Enough Coins\nDo you want to buy now?", buyCoin, checkVideoAvailable);
+            Dialog.GetComponent<Dialog>().initDialog(TEXT.NOT_ENOUGH_COIN, buyCoin, checkVideoAvailable);
         }
     }
 
@@ -239,7 +239,7 @@ public class PU_Shop : MonoBehaviour {
 	public void checkVideoAvailable(){
 		if (Game_state.getInst().adsHandler.isVideoAvailable())
         {
-            Dialog.GetComponent<Dialog>().initDialog("Watch video to get free coins?", watchVideo);
+            Dialog.GetComponent<Dialog>().initDialog(TEXT.WATCH_VIDEO_QUESTION, watchVideo);
         }
 
 	}
@@ -260,7 +260,7 @@ public class PU_Shop : MonoBehaviour {
 		
 		SaveData.getInst().SaveGame(SaveData.getInst().CurrentSave);
         coinTxt.text = TEXT.CoinFormat(SaveData.getInst().getCoins());
-		Dialog.GetComponent<Dialog>().initDialog("You Got "+300+" Coins!");
+		Dialog.GetComponent<Dialog>().initDialog(TEXT.GET_DAILY_COIN+300+TEXT.COIN);
     }
 
 
