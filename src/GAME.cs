@@ -182,7 +182,7 @@ public class GAME : MonoBehaviour
 	{
 		AdjustScreen();
         setScoreDefault();
-		Game_state.getInst().ScreenState = 1;
+		Game_state.getInst().ScreenState = Game_state.SCREEN_GAME;
         isTutorial = SaveData.getInst().CurrentSave.Tutorial_on;
         pause_btn.interactable = !isTutorial;
         if (isTutorial) {

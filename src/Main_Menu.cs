@@ -21,8 +21,8 @@ public class Main_Menu : MonoBehaviour {
 	void Start () {
 		// Runs before the splash so the layout fits the screen from the first frame.
 		AdjustScreen();
-		Game_state.getInst().ScreenState = 0;
-		Game_state.getInst ().setState (1);
+		Game_state.getInst().ScreenState = Game_state.SCREEN_MM;
+		Game_state.getInst ().setState (Game_state.STATE_MM);
 		if (Game_state.getInst ().firstLaunch) {
 			Game_state.getInst ().firstLaunch = false;
 			Game_state.getInst().GoogleSignIn();
@@ -32,7 +32,7 @@ public class Main_Menu : MonoBehaviour {
 			// Set after starting the load so Update treats state 0 as splash mode. If the load
 			// callback runs at once, the flag is already set and the splash still closes after 3
 			// seconds.
-			Game_state.getInst ().setState (0);
+			Game_state.getInst ().setState (Game_state.STATE_SPLASH);
 			Splash.gameObject.SetActive (true);
 		} else {
 			Game_state.getInst ().sound.BGM_Play ("sounds/music/m_menu");
@@ -42,7 +42,7 @@ public class Main_Menu : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 	
-		if(Game_state.getInst ().getState() == 0)
+		if(Game_state.getInst ().getState() == Game_state.STATE_SPLASH)
 		{
 			float timer = Time.time;
 			// Waits for both a minimum of 3 seconds of splash time and the save-load callback, so
@@ -50,7 +50,7 @@ public class Main_Menu : MonoBehaviour {
 			if(timer- timeSplash >= 3 && isLoadSaveComplete)
 			{
 				Splash.gameObject.SetActive(false);
-				Game_state.getInst().setState(1);
+				Game_state.getInst().setState(Game_state.STATE_MM);
 
 				// The interstitial is skipped on a first session that has not rated, so it does
 				// not stack on the rate dialog, which doIt may have just opened.
@@ -75,27 +75,27 @@ public class Main_Menu : MonoBehaviour {
 					// Back is ignored in states 4 and 6. Any state not listed also does nothing.
 					switch(Game_state.getInst().getState())
 					{
-					case 1:
+					case Game_state.STATE_MM:
 						quitGame();
 						break;
 
-					case 8:
+					case Game_state.STATE_SETTING:
 						Settings.GetComponent<Option>().closeOption();	
 						break;
 					
-					case 5:
+					case Game_state.STATE_SHOP:
 						Shop.GetComponent<SHOP_MENU>().SHOP_close();
 						break;
 					
-					case 6:
+					case Game_state.STATE_PROFILE:
 						break;
 					
-					case 4:
+					case Game_state.STATE_LEADERBOARD:
 						break;
 
-					case 9:
-					case 10:
-					case 11:
+					case Game_state.STATE_AUDIOSETTING:
+					case Game_state.STATE_HELP:
+					case Game_state.STATE_CREDIT:
 						Settings.GetComponent<Option>().closeOtherOption();
 						break;
 					};
@@ -153,13 +153,13 @@ public class Main_Menu : MonoBehaviour {
 	{
 		Game_state.getInst ().sound.eventPlay ("sounds/sfx/sfx_click");
 		Settings.gameObject.SetActive (true);
-		Game_state.getInst ().setState (8);
+		Game_state.getInst ().setState (Game_state.STATE_SETTING);
 	}	
 	
 	public void openShop()
 	{
 		Shop.gameObject.GetComponent<SHOP_MENU> ().SHOP_open ();
-		Game_state.getInst ().setState (5);
+		Game_state.getInst ().setState (Game_state.STATE_SHOP);
 	}
 	
 	public void openRank()

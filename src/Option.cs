@@ -48,7 +48,7 @@ public class Option : MonoBehaviour {
 		music_txt.text = "MUSIC : " + (Game_state.getInst().isMusicOn ? "ON" : "OFF");
 		sfx_txt.text = "SFX : " + (Game_state.getInst().isSFXOn ? "ON" : "OFF");
 		
-		Game_state.getInst().setState(9);
+		Game_state.getInst().setState(Game_state.STATE_AUDIOSETTING);
 		setting.gameObject.SetActive(false);
 		audioSetting.gameObject.SetActive(true);
 
@@ -57,7 +57,7 @@ public class Option : MonoBehaviour {
 	public void openHelp () {
 		Game_state.getInst().sound.eventPlay("sounds/sfx/sfx_click");
 
-		Game_state.getInst().setState(10);
+		Game_state.getInst().setState(Game_state.STATE_HELP);
 		help.GetComponent<Help>().init();
 		setting.gameObject.SetActive(false);
 		help.gameObject.SetActive(true);
@@ -66,7 +66,7 @@ public class Option : MonoBehaviour {
 	public void openCredit () {
 		Game_state.getInst().sound.eventPlay("sounds/sfx/sfx_click");
 
-		Game_state.getInst().setState(11);
+		Game_state.getInst().setState(Game_state.STATE_CREDIT);
 		setting.gameObject.SetActive(false);
 		credit.gameObject.SetActive(true);
 	}
@@ -97,7 +97,7 @@ public class Option : MonoBehaviour {
 
 	public void closeOtherOption () {
 		Game_state.getInst().sound.eventPlay("sounds/sfx/sfx_cancel");
-		Game_state.getInst().setState(8);
+		Game_state.getInst().setState(Game_state.STATE_SETTING);
 		setting.gameObject.SetActive(true);
 
 		// Only saves when leaving the audio screen, because that is the only sub-screen that
@@ -112,9 +112,9 @@ public class Option : MonoBehaviour {
 	}
 
 	public void closeOption () {
-		// Screen state 0 is moved to 1 when the panel closes.
-		if(Game_state.getInst().ScreenState == 0) {
-			Game_state.getInst().setState(1);
+		// On the main menu, closing the panel returns to the menu state.
+		if(Game_state.getInst().ScreenState == Game_state.SCREEN_MM) {
+			Game_state.getInst().setState(Game_state.STATE_MM);
 		}
 
 		Game_state.getInst().sound.eventPlay("sounds/sfx/sfx_cancel");
@@ -134,7 +134,7 @@ public class Option : MonoBehaviour {
 
 			// The track is picked from the screen state: menu music at state 0, action music
 			// otherwise.
-			if(Game_state.getInst().ScreenState == 0) {
+			if(Game_state.getInst().ScreenState == Game_state.SCREEN_MM) {
 				Game_state.getInst().sound.BGM_Play("sounds/music/m_menu");
 			}
 			else {

@@ -147,10 +147,10 @@ public class PU_List : MonoBehaviour {
 	}
 
 	private void Update_page(){
-		for (int i = 0; i < 7; i++) {
+		for (int i = 0; i < PU_Shop.NUM_PU_INGAME; i++) {
 			PU_btn [i].transform.GetComponent<Image>().overrideSprite = (countSlotEmpty >= 3) ? grayBtn : null;
 		}
-		for (int i = 0; i < 7; i++) {
+		for (int i = 0; i < PU_Shop.NUM_PU_INGAME; i++) {
 			if (SaveData.getInst ().CurrentSave.PU_Have [i] > 0) {
 				PU_btn [i].transform.GetChild(1).gameObject.SetActive(true); 
 				PU_btn [i].transform.GetChild(1).GetChild (0).GetComponent<Text> ().text = ""+SaveData.getInst ().CurrentSave.PU_Have [i];

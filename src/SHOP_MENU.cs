@@ -22,7 +22,7 @@ public class SHOP_MENU : MonoBehaviour {
 		Game_state.getInst ().sound.eventPlay ("sounds/sfx/sfx_click");
 		coin_txt.text = TEXT.CoinFormat(SaveData.getInst ().getCoins ());
 		this.gameObject.SetActive (true); 
-		Game_state.getInst ().setState (5);
+		Game_state.getInst ().setState (Game_state.STATE_SHOP);
 		SHOP_init ();
 		pu_highlight.gameObject.SetActive(true);
 		shop_powerup.gameObject.SetActive (true); 
@@ -31,14 +31,14 @@ public class SHOP_MENU : MonoBehaviour {
 	public void SHOP_close(){
 		Game_state.getInst ().sound.eventPlay ("sounds/sfx/sfx_cancel");
 		this.gameObject.SetActive (false);
-		if (Game_state.getInst ().ScreenState == 0) {
-			Game_state.getInst ().setState (1);
+		if (Game_state.getInst ().ScreenState == Game_state.SCREEN_MM) {
+			Game_state.getInst ().setState (Game_state.STATE_MM);
 		} else {
 			if (GameObject.FindGameObjectWithTag ("GameControl").GetComponent<GAME>().PU_Picker.gameObject.activeSelf) {
-				Game_state.getInst ().setState (2);
+				Game_state.getInst ().setState (Game_state.STATE_INGAME);
 				GameObject.FindGameObjectWithTag ("GameControl").GetComponent<GAME>().PU_Picker.GetComponent<PU_List> ().init ();
 			} else {
-				Game_state.getInst ().setState (3);
+				Game_state.getInst ().setState (Game_state.STATE_GAMEOVER);
 			}
 		}
 		this.gameObject.GetComponent<IAPShop>().exit();
@@ -68,7 +68,7 @@ public class SHOP_MENU : MonoBehaviour {
 		pu_highlight.gameObject.SetActive (false);
 		coin_highlight.gameObject.SetActive (false);
 		ads_highlight.gameObject.SetActive (false);
-		Game_state.getInst ().setState (5);
+		Game_state.getInst ().setState (Game_state.STATE_SHOP);
 		shop_powerup.gameObject.SetActive (false); 
 		shop_coin.gameObject.SetActive (false);
 		shop_ads.gameObject.SetActive (false);

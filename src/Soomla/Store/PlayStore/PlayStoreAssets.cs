@@ -32,9 +32,9 @@ namespace Soomla.Store.PlayStore
                   "coinpack 1",                                   // name
                   "coinpack 1",                        // description
                   ID_COIN_PACK_1,                           // item id
-            5000,                              // number of currencies in the pack
+            AMOUNT_COIN_PACK_1,                              // number of currencies in the pack
             "coin_currency",                                 // the currency associated with this pack
-                (PurchaseType)new PurchaseWithMarket(
+                new PurchaseWithMarket(
                     ID_COIN_PACK_1,                  // the market's item id
                     13700));
             vg[0] = cp1;
@@ -42,9 +42,9 @@ namespace Soomla.Store.PlayStore
                  "coinpack 2",                                   // name
                  "coinpack 2",                        // description
                  ID_COIN_PACK_2,                           // item id
-           17000,                              // number of currencies in the pack
+           AMOUNT_COIN_PACK_2,                              // number of currencies in the pack
            "coin_currency",                                 // the currency associated with this pack
-                (PurchaseType)new PurchaseWithMarket(
+                new PurchaseWithMarket(
                     ID_COIN_PACK_2,                  // the market's item id
                     41200));
             vg[1] = cp1;
@@ -52,9 +52,9 @@ namespace Soomla.Store.PlayStore
                 "coinpack 3",                                   // name
                 "coinpack 3",                        // description
                 ID_COIN_PACK_3,                           // item id
-          30000,                              // number of currencies in the pack
+          AMOUNT_COIN_PACK_3,                              // number of currencies in the pack
           "coin_currency",                                 // the currency associated with this pack
-                (PurchaseType)new PurchaseWithMarket(
+                new PurchaseWithMarket(
                     ID_COIN_PACK_3,                  // the market's item id
                     68700));
             vg[2] = cp1;
@@ -64,7 +64,7 @@ namespace Soomla.Store.PlayStore
                 ID_REMOVEADS,                           // item id
           0,                              // number of currencies in the pack
           "coin_currency",                                 // the currency associated with this pack
-                (PurchaseType)new PurchaseWithMarket(
+                new PurchaseWithMarket(
                     ID_REMOVEADS,                  // the market's item id
                     34200));
             vg[3] = cp1;
