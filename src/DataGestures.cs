@@ -226,10 +226,10 @@ public class DataGestures : MonoBehaviour {
 
 					Point firstPoint = points[0];
 					float previousAngle = Mathf.Atan2(firstPoint.Y - GestureCentroid.Y, firstPoint.X - GestureCentroid.X);
-					// Here angleTolerance is a point count, not an angle. The first fifth of the
-					// points sets the average turning direction around the centroid.
-					int angleTolerance = points.Length / 5 ;
-					float direction = 0.0f; float jarrows = 0.0f;
+					// The first fifth of the points sets the average turning direction around the
+					// centroid.
+					int leadPoints = points.Length / 5 ;
+					float direction = 0.0f; float reversals = 0.0f;
 					for(int i = 1; i < points.Length; i++) 
 					{
 						firstPoint = points[i];
@@ -241,25 +241,25 @@ public class DataGestures : MonoBehaviour {
 						if (dif > Mathf.PI) dif -= 2 * Mathf.PI;
 						if (dif < -Mathf.PI) dif += 2 * Mathf.PI;
 						
-						if (i <= angleTolerance) 
+						if (i <= leadPoints) 
 						{
 							direction += dif;
-							// With fewer than 5 points angleTolerance is 0, so this division never
+							// With fewer than 5 points leadPoints is 0, so this division never
 							// runs and direction stays as the raw sum.
-							if (i == angleTolerance)
-								direction /= angleTolerance;
+							if (i == leadPoints)
+								direction /= leadPoints;
 						} 
 						else if ((dif > 0 && direction < 0) || (dif < 0 && direction > 0)) 
 						{
 							// Counts steps that turn against the starting direction.
-							jarrows ++;
+							reversals ++;
 						}	
 						previousAngle = currentAngle;
 					}
 					// Accepts "0" only when the mean radius exceeds 15, reversals stay at most
 					// max(1, n/8), and categorize returned 0. With 40 points, up to 5 reversals
 					// are allowed.
-					if(sum > 15 && jarrows <= Mathf.Max(1, points.Length / 8) && PointCloudRecognizer.category == 0) 
+					if(sum > 15 && reversals <= Mathf.Max(1, points.Length / 8) && PointCloudRecognizer.category == 0) 
 					{
 						Result result = new Result ();
 						result.GestureClass = "0";
@@ -374,14 +374,12 @@ public class DataGestures : MonoBehaviour {
 	
 	public float CGRectGetMidX(PRect rect)
 	{
-		float midXResult = rect.origin.X + rect.size.width / 2;
-		return midXResult;
+		return rect.origin.X + rect.size.width / 2;
 	}
 	
 	public float CGRectGetMidY(PRect rect)
 	{
-		float midXResult = rect.origin.Y + rect.size.height / 2;
-		return midXResult;
+		return rect.origin.Y + rect.size.height / 2;
 	}
 	
 	public PRect rectFromPoints(Point[] points)
@@ -512,8 +510,7 @@ public class DataGestures : MonoBehaviour {
 	private List<Vector3> translateToVector( List<Point> point){
 		List<Vector3> result = new List<Vector3> ();
 		for (int i = 0; i < point.Count; i++) {
-			Vector3 element;
-			element = new Vector3();
+			Vector3 element = new Vector3();
 			element.x = point[i].X;
 			element.y = point[i].Y;
 			result.Add(element);

@@ -630,9 +630,9 @@ public class GAME : MonoBehaviour
                     GetComponent<CameraShake>().PlayShake(2f, 50f);
                     alpha_gameover.gameObject.SetActive(true);
                     isPlayShakeGameOver = true;
-                    int barang = Random.Range(0, 3);
-                    Game_state.getInst().sound.eventPlay(barang == 0 ? "sounds/sfx/sfx_enemy_land" :
-                                                        barang == 1 ? "sounds/sfx/sfx_enemy_land_2" :
+                    int landSound = Random.Range(0, 3);
+                    Game_state.getInst().sound.eventPlay(landSound == 0 ? "sounds/sfx/sfx_enemy_land" :
+                                                        landSound == 1 ? "sounds/sfx/sfx_enemy_land_2" :
                                                         "sounds/sfx/sfx_enemy_land_3");
                     Game_state.getInst().sound.BGM_stop();
                 }
@@ -859,10 +859,8 @@ public class GAME : MonoBehaviour
                         // With the shock power-up, the hit enemy switches to state 7. Other live
                         // enemies are then checked for a chain hit.
                         chara.set_State(7);
-                        // myX takes the Y position and myY takes the X position, so each name
-                        // holds the other axis. The test below relies on that swap.
-                        float myX = chara.getPosY();
-                        float myY = chara.getPosX();
+                        float myY = chara.getPosY();
+                        float myX = chara.getPosX();
                         for (int j = 0; j < Enemy_Parent.childCount; j++)
                         {
                             MOMON check_chara = Enemy_Parent.GetChild(j).GetComponent<MOMON>();
@@ -873,11 +871,11 @@ public class GAME : MonoBehaviour
                                 // A live enemy is skipped when it has exactly the same x as the
                                 // hit enemy, or is more than 310 away horizontally. The others are
                                 // chained (state 8) if they are within 200 vertically.
-                                if (myY == posx || myY - 310 > posx || myY + 310 < posx)
+                                if (myX == posx || myX - 310 > posx || myX + 310 < posx)
                                 {
                                     continue;
                                 }
-                                if (posy <= myX + 200 && posy >= myX - 200)
+                                if (posy <= myY + 200 && posy >= myY - 200)
                                 {
                                     check_chara.set_State(8);
                                 }

@@ -133,18 +133,14 @@ public class Ingame_PU : MonoBehaviour {
                     int RNG_spawnPoint = Random.Range(0, constant.CONSTANT.MONSTER_SPAWN_POS.Length);
                     int RNG_palTemp = Random.Range(0, 3);
 
-                    Transform enemy2;
-                    MOMON enemyComponent;
-                    int[] soal_temp;
-
-                    soal_temp = Soal.getInst().random_soal();
-                    enemy2 = Instantiate(GAME_obj.enemyPrefabs);
-                    enemyComponent = enemy2.gameObject.GetComponent<MOMON>();
+                    int[] soal_temp = Soal.getInst().random_soal();
+                    Transform enemy = Instantiate(GAME_obj.enemyPrefabs);
+                    MOMON enemyComponent = enemy.gameObject.GetComponent<MOMON>();
                     enemyComponent.set_Var(soal_temp);
                     enemyComponent.setSpeed(GAME_obj.Enemy_Speed);
-                    enemy2.gameObject.SetActive(true);
-                    enemy2.transform.localPosition = new Vector3(constant.CONSTANT.MONSTER_SPAWN_POS[RNG_spawnPoint], 0f, 0f);
-                    enemy2.SetParent(GAME_obj.Enemy_Parent, false);
+                    enemy.gameObject.SetActive(true);
+                    enemy.transform.localPosition = new Vector3(constant.CONSTANT.MONSTER_SPAWN_POS[RNG_spawnPoint], 0f, 0f);
+                    enemy.SetParent(GAME_obj.Enemy_Parent, false);
                     enemyComponent.set_pal(RNG_palTemp);
                     // Spawns straight into state 3 (already dying and falling), so the burst is
                     // points, not problems to answer.

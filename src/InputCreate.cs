@@ -165,8 +165,8 @@ using PDollarGestureRecognizer;
 			{
 				if (!hasInput){
 					touchTrailPosition = Input.mousePosition;
-					Vector3 screenpos2 = Input.mousePosition;
-					Vector3 worldpos = GetComponent<Camera>().ScreenToWorldPoint(screenpos2);
+					Vector3 screenpos = Input.mousePosition;
+					Vector3 worldpos = GetComponent<Camera>().ScreenToWorldPoint(screenpos);
 					worldpos.z = 10;
 					if(Input.GetMouseButtonDown(0))
 					{

@@ -22,7 +22,7 @@ public class MOMON : MonoBehaviour {
 	/// Problem triple from Soal. For _type 2, index 1 is the hidden answer and index 2 is shown.
 	/// Otherwise indices 0 and 1 are shown and index 2 is the answer.
 	/// </summary>
-	private int[] test;
+	private int[] problem;
 	private float pos_x;
 	private float pos_y;
 	private float pos_y_hit;
@@ -35,10 +35,10 @@ public class MOMON : MonoBehaviour {
 	private int _coin;
     private int _pal;
 
-    private Animator onDestroy;
+    private Animator anim;
 	// Use this for initialization
 	void Start () {
-        onDestroy = GetComponent<Animator> ();
+        anim = GetComponent<Animator> ();
 		pos_x = transform.position.x;
 		// Sentinel meaning the hit knock-up has not started yet.
 		pos_y_hit = int.MinValue;
@@ -61,11 +61,11 @@ public class MOMON : MonoBehaviour {
                     break;
 
                 case 1:
-                    onDestroy.SetInteger("_pal", 1);
+                    anim.SetInteger("_pal", 1);
                     break;
 
                 case 2:
-                    onDestroy.SetInteger("_pal", 2);
+                    anim.SetInteger("_pal", 2);
                     break;
 
             }
@@ -111,20 +111,20 @@ public class MOMON : MonoBehaviour {
                     if (_type == 1)
                     {
                         set_Var(Soal.getInst().random_soal());
-                        onDestroy.SetBool("ArmorDestroy", true);
+                        anim.SetBool("ArmorDestroy", true);
                         Game_state.getInst().sound.eventPlay("sounds/sfx/sfx_enemy_armor");
                     }
                     else if (_type == 2)
                     {
                         transform.GetChild(1).gameObject.GetComponent<Text>().color = Color.green;
-                        transform.GetChild(1).gameObject.GetComponent<Text>().text = string.Empty + test[1];
-                        onDestroy.SetBool("EnemyDown", true);
+                        transform.GetChild(1).gameObject.GetComponent<Text>().text = string.Empty + problem[1];
+                        anim.SetBool("EnemyDown", true);
                     }
                     else
                     {
                         MOMON_SOAL.gameObject.SetActive(false);
                         MOMON_SOAL_2.gameObject.SetActive(false);
-                        onDestroy.SetBool("EnemyDown", true);
+                        anim.SetBool("EnemyDown", true);
                     }
                 }
                 
@@ -182,8 +182,7 @@ public class MOMON : MonoBehaviour {
 						// destroy the child
 						Object.Destroy (child_temp.gameObject);  
 					}
-					Transform temp;
-					temp = Instantiate (GAME_obj.combo_prefabs);
+					Transform temp = Instantiate (GAME_obj.combo_prefabs);
 					temp.gameObject.GetComponent<Text>().text = "COMBO X" + GAME_obj.comboNum;
 					temp.gameObject.SetActive(true);
 					Game_state.getInst().sound.comboPlay(GAME_obj.comboNum);
@@ -193,10 +192,10 @@ public class MOMON : MonoBehaviour {
 					GAME_obj.comboNum++;
 				}
 				// The tutorial never chains combos.
-				GAME_obj.comboOn = (GAME_obj.isTutorial) ? false : true;
+				GAME_obj.comboOn = !GAME_obj.isTutorial;
 				_monstate = 3;
-                int spiderSeed = Random.Range(0, 10);
-                bool isSmoke = spiderSeed < 5;
+                int smokeRoll = Random.Range(0, 10);
+                bool isSmoke = smokeRoll < 5;
 
                 smoke.gameObject.SetActive(isSmoke);
 		        shock.gameObject.SetActive(!isSmoke);
@@ -215,11 +214,11 @@ public class MOMON : MonoBehaviour {
                 shock.gameObject.SetActive(false);
 			}
 			// An armored robot is counted once, then falls as a normal one.
-			if (!onDestroy.GetBool ("EnemyDown")) {
-				onDestroy.SetBool ("EnemyDown", true);
+			if (!anim.GetBool ("EnemyDown")) {
+				anim.SetBool ("EnemyDown", true);
 			}
 			if (_type == 1) {
-				onDestroy.SetBool ("ArmorDestroy", true);
+				anim.SetBool ("ArmorDestroy", true);
 				GAME_obj.armorMathBot++;
 				set_type(0);
 			}
@@ -261,18 +260,18 @@ public class MOMON : MonoBehaviour {
 			break;
 
 		case 6:
-			onDestroy.SetBool ("onDestroy", true);
+			anim.SetBool ("onDestroy", true);
 			break;
 		
 		// State 5 (reached bottom unanswered) only resolves in god mode. Otherwise the monster
 		// stays here until something else changes its state.
 		case 5:
-			if (GameObject.FindGameObjectWithTag ("GameControl").GetComponent<GAME> ().isGod_Mode) {
+			if (GAME_obj.isGod_Mode) {
 				_monstate = 4;
                 if (_type == 1)
                 {
 					GAME_obj.armorMathBot++;
-					onDestroy.SetBool ("ArmorDestroy", true);
+					anim.SetBool ("ArmorDestroy", true);
 				}
 			}
 			break;
@@ -287,7 +286,7 @@ public class MOMON : MonoBehaviour {
                         if (_type == 1)
                         {
                             pos_y_hit = int.MinValue;
-                            onDestroy.SetBool("ArmorDestroy", true);
+                            anim.SetBool("ArmorDestroy", true);
                             Game_state.getInst().sound.eventPlay("sounds/sfx/sfx_enemy_armor");
                         } else {
 
@@ -321,7 +320,7 @@ public class MOMON : MonoBehaviour {
                         if (_type == 1)
                         {
                             pos_y_hit = int.MinValue;
-                            onDestroy.SetBool("ArmorDestroy", true);
+                            anim.SetBool("ArmorDestroy", true);
                             Game_state.getInst().sound.eventPlay("sounds/sfx/sfx_enemy_armor");
                         } else {
 
@@ -369,14 +368,14 @@ public class MOMON : MonoBehaviour {
 	/// Call after set_type, because _type decides which fields are displayed.
 	/// </summary>
 	public void set_Var(int[] soal){
-		test = soal;
+		problem = soal;
         if (_type == 2)
         {
-            MOMON_SOAL.text = string.Empty + test[0];
-            MOMON_SOAL_2.text = string.Empty + test[2];
+            MOMON_SOAL.text = string.Empty + problem[0];
+            MOMON_SOAL_2.text = string.Empty + problem[2];
         } else {
-            MOMON_SOAL.text = string.Empty + test[0];
-            MOMON_SOAL_2.text = string.Empty + test[1];
+            MOMON_SOAL.text = string.Empty + problem[0];
+            MOMON_SOAL_2.text = string.Empty + problem[1];
         }
 	}
     public void setSpeed(float Game_speed) {
@@ -387,9 +386,9 @@ public class MOMON : MonoBehaviour {
 	public int get_answer() {
         if (_type == 2)
         {
-            return test[1];
+            return problem[1];
         } else {
-            return test[2];
+            return problem[2];
         }
     }
 	public void set_Pause(bool pause) {

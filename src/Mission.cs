@@ -370,7 +370,7 @@ public class Mission : MonoBehaviour {
 
 		level_txt.text = (level > 0) ? TEXT.LEVEL + level : "";
 		// Level 0 has only the tutorial goal, so slots 2 and 3 stay hidden.
-		bool tuteDone = level > 0 ? true : false;
+		bool tuteDone = level > 0;
 
 		Mission1_box.gameObject.SetActive(true);
 		Mission2_box.gameObject.SetActive(tuteDone);
@@ -387,53 +387,53 @@ public class Mission : MonoBehaviour {
 		// For upgrade missions the amount column holds a power-up index, not a count.
 		// PU_percentage is shown plus one as the level, so >= 2 means level 3 and >= 4 means level
 		// 5.
-		bool ppLv = (MISSION_LEVEL[level, 0] == MISSION_UPGRADE_POWERUP_LV3 || MISSION_LEVEL[level, 0] == MISSION_UPGRADE_POWERUP_LV5);
-		bool ppLv_up = false;
-		if(ppLv) {
-			ppLv_up = MISSION_LEVEL[level, 0] == MISSION_UPGRADE_POWERUP_LV3 ? 
+		bool isUpgrade = (MISSION_LEVEL[level, 0] == MISSION_UPGRADE_POWERUP_LV3 || MISSION_LEVEL[level, 0] == MISSION_UPGRADE_POWERUP_LV5);
+		bool isUpgraded = false;
+		if(isUpgrade) {
+			isUpgraded = MISSION_LEVEL[level, 0] == MISSION_UPGRADE_POWERUP_LV3 ? 
 					  SaveData.getInst().CurrentSave.PU_percentage[MISSION_LEVEL_AMOUNT[level, 0]] >= 2 :
 					  SaveData.getInst().CurrentSave.PU_percentage[MISSION_LEVEL_AMOUNT[level, 0]] >= 4;
 		}
 
-		Mission1_img.gameObject.SetActive(ppLv ? ppLv_up : progress[0] >= MISSION_LEVEL_AMOUNT[level, 0]);
+		Mission1_img.gameObject.SetActive(isUpgrade ? isUpgraded : progress[0] >= MISSION_LEVEL_AMOUNT[level, 0]);
 		// The "Current" line only appears for partial progress: hidden at 0, and replaced by the
 		// check mark once the goal is reached.
-		Current1_txt.gameObject.SetActive(ppLv ? !ppLv_up : progress[0] > 0 && progress[0] < MISSION_LEVEL_AMOUNT[level, 0]);
-		Current1_txt.text = TEXT.CURRENT + (ppLv ? (SaveData.getInst().CurrentSave.PU_percentage[MISSION_LEVEL_AMOUNT[level, 0]] + 1) : progress[0]);	
+		Current1_txt.gameObject.SetActive(isUpgrade ? !isUpgraded : progress[0] > 0 && progress[0] < MISSION_LEVEL_AMOUNT[level, 0]);
+		Current1_txt.text = TEXT.CURRENT + (isUpgrade ? (SaveData.getInst().CurrentSave.PU_percentage[MISSION_LEVEL_AMOUNT[level, 0]] + 1) : progress[0]);	
 		
-		ppLv = (MISSION_LEVEL[level, 1] == MISSION_UPGRADE_POWERUP_LV3 || MISSION_LEVEL[level, 1] == MISSION_UPGRADE_POWERUP_LV5);
-		ppLv_up = false;
-		if(ppLv) {
-			ppLv_up = MISSION_LEVEL[level, 1] == MISSION_UPGRADE_POWERUP_LV3 ? 
+		isUpgrade = (MISSION_LEVEL[level, 1] == MISSION_UPGRADE_POWERUP_LV3 || MISSION_LEVEL[level, 1] == MISSION_UPGRADE_POWERUP_LV5);
+		isUpgraded = false;
+		if(isUpgrade) {
+			isUpgraded = MISSION_LEVEL[level, 1] == MISSION_UPGRADE_POWERUP_LV3 ? 
 					  SaveData.getInst().CurrentSave.PU_percentage[MISSION_LEVEL_AMOUNT[level, 1]] >= 2 :
 					  SaveData.getInst().CurrentSave.PU_percentage[MISSION_LEVEL_AMOUNT[level, 1]] >= 4;
 		}
 
-		Mission2_img.gameObject.SetActive(ppLv ? ppLv_up : progress[1] >= MISSION_LEVEL_AMOUNT[level, 1]);
+		Mission2_img.gameObject.SetActive(isUpgrade ? isUpgraded : progress[1] >= MISSION_LEVEL_AMOUNT[level, 1]);
 
 		if(!tuteDone) {
 			Mission2_img.gameObject.SetActive(false);	
 		}
 
-		Current2_txt.gameObject.SetActive(ppLv ? !ppLv_up : progress[1] > 0 && progress[1] < MISSION_LEVEL_AMOUNT[level, 1]);
-		Current2_txt.text = TEXT.CURRENT + (ppLv ? (SaveData.getInst().CurrentSave.PU_percentage[MISSION_LEVEL_AMOUNT[level, 1]] + 1) : progress[1]);
+		Current2_txt.gameObject.SetActive(isUpgrade ? !isUpgraded : progress[1] > 0 && progress[1] < MISSION_LEVEL_AMOUNT[level, 1]);
+		Current2_txt.text = TEXT.CURRENT + (isUpgrade ? (SaveData.getInst().CurrentSave.PU_percentage[MISSION_LEVEL_AMOUNT[level, 1]] + 1) : progress[1]);
 		
-		ppLv = (MISSION_LEVEL[level, 2] == MISSION_UPGRADE_POWERUP_LV3 || MISSION_LEVEL[level, 2] == MISSION_UPGRADE_POWERUP_LV5);
-		ppLv_up = false;
-		if(ppLv) {
-			ppLv_up = MISSION_LEVEL[level, 2] == MISSION_UPGRADE_POWERUP_LV3 ? 
+		isUpgrade = (MISSION_LEVEL[level, 2] == MISSION_UPGRADE_POWERUP_LV3 || MISSION_LEVEL[level, 2] == MISSION_UPGRADE_POWERUP_LV5);
+		isUpgraded = false;
+		if(isUpgrade) {
+			isUpgraded = MISSION_LEVEL[level, 2] == MISSION_UPGRADE_POWERUP_LV3 ? 
 					  SaveData.getInst().CurrentSave.PU_percentage[MISSION_LEVEL_AMOUNT[level, 2]] >= 2 :
 					  SaveData.getInst().CurrentSave.PU_percentage[MISSION_LEVEL_AMOUNT[level, 2]] >= 4;
 		}
 
-		Mission3_img.gameObject.SetActive(ppLv ? ppLv_up : progress[2] >= MISSION_LEVEL_AMOUNT[level, 2]);
+		Mission3_img.gameObject.SetActive(isUpgrade ? isUpgraded : progress[2] >= MISSION_LEVEL_AMOUNT[level, 2]);
 
 		if(!tuteDone) {
 			Mission3_img.gameObject.SetActive(false);	
 		}
 
-		Current3_txt.gameObject.SetActive(ppLv ? !ppLv_up : progress[2] > 0 && progress[2] < MISSION_LEVEL_AMOUNT[level, 2]);
-		Current3_txt.text = TEXT.CURRENT + (ppLv ? (SaveData.getInst().CurrentSave.PU_percentage[MISSION_LEVEL_AMOUNT[level, 2]] + 1) : progress[2]);
+		Current3_txt.gameObject.SetActive(isUpgrade ? !isUpgraded : progress[2] > 0 && progress[2] < MISSION_LEVEL_AMOUNT[level, 2]);
+		Current3_txt.text = TEXT.CURRENT + (isUpgrade ? (SaveData.getInst().CurrentSave.PU_percentage[MISSION_LEVEL_AMOUNT[level, 2]] + 1) : progress[2]);
 		
 		//รางวัล
 		reward.gameObject.SetActive(true);
@@ -481,8 +481,8 @@ public class Mission : MonoBehaviour {
 	public void checkMission (int Score = 0, int Combo = 0, int Coin = 0, int powerup = 0, int qteNum = 0, int xMathBot = 0, int armorMathBot = 0) {
 		
 		//MISSION
-		bool SaveFile = false;
-		bool notSaveFile = false;
+		bool newlyMet = false;
+		bool wasUnmet = false;
 		int level = SaveData.getInst().CurrentSave.Level;
 		if(level > 20) {
 			return;
@@ -504,20 +504,20 @@ public class Mission : MonoBehaviour {
 			
 			// Reset for every slot, so a pop happens only for goals finished in this call, not
 			// ones finished earlier.
-			notSaveFile = false;
+			wasUnmet = false;
 			
 			switch (MISSION_LEVEL[level, i]) {
 			case MISSION_COLLECT_SCORE:
 				if(progress[i] < MISSION_LEVEL_AMOUNT[level, i]) {
 					progress[i] = Mathf.Max(progress[i], Score);
-					notSaveFile = true;
+					wasUnmet = true;
 				}
 				if(progress[i] >= MISSION_LEVEL_AMOUNT[level, i]) {
 					progress[i] = MISSION_LEVEL_AMOUNT[level, i];
 					completeCount++;
 					
-					if(notSaveFile) {
-						SaveFile = true;	
+					if(wasUnmet) {
+						newlyMet = true;	
 						unlockNew [i]= 1;
 					}
 				}
@@ -525,14 +525,14 @@ public class Mission : MonoBehaviour {
 			case MISSION_GET_COMBO:
 				if(progress[i] < MISSION_LEVEL_AMOUNT[level, i]) {
 					progress[i] = Mathf.Max(progress[i], Combo);
-					notSaveFile = true;
+					wasUnmet = true;
 				}
 				if(progress[i] >= MISSION_LEVEL_AMOUNT[level, i]) {
 					progress[i] = MISSION_LEVEL_AMOUNT[level, i];
 					completeCount++;
 					
-					if(notSaveFile) {
-						SaveFile = true;
+					if(wasUnmet) {
+						newlyMet = true;
 						unlockNew [i]= 1;
 					}
 				}
@@ -540,14 +540,14 @@ public class Mission : MonoBehaviour {
 			case MISSION_COLLECT_COIN:
 				if(progress[i] < MISSION_LEVEL_AMOUNT[level, i]) {
 					progress[i] = progress[i] + Coin;
-					notSaveFile = true;
+					wasUnmet = true;
 				}
 				if(progress[i] >= MISSION_LEVEL_AMOUNT[level, i]) {
 					progress[i] = MISSION_LEVEL_AMOUNT[level, i];
 					completeCount++;
 
-					if(notSaveFile) {
-						SaveFile = true;
+					if(wasUnmet) {
+						newlyMet = true;
 						unlockNew [i]= 1;
 					}
 				}
@@ -555,14 +555,14 @@ public class Mission : MonoBehaviour {
 			case MISSION_USE_POWERUP:
 				if(progress[i] < MISSION_LEVEL_AMOUNT[level, i]) {
 					progress[i] = Mathf.Max(progress[i], powerup);
-					notSaveFile = true;
+					wasUnmet = true;
 				}
 				if(progress[i] >= MISSION_LEVEL_AMOUNT[level, i]) {
 					progress[i] = MISSION_LEVEL_AMOUNT[level, i];
 					completeCount++;
 					
-					if(notSaveFile) {
-						SaveFile = true;
+					if(wasUnmet) {
+						newlyMet = true;
 						unlockNew [i]= 1;
 					}
 				}
@@ -570,14 +570,14 @@ public class Mission : MonoBehaviour {
 			case MISSION_FINISH_QTE:
 				if(progress[i] < MISSION_LEVEL_AMOUNT[level, i]) {
 					progress[i] = Mathf.Max(progress[i], qteNum);
-					notSaveFile = true;
+					wasUnmet = true;
 				}
 				if(progress[i] >= MISSION_LEVEL_AMOUNT[level, i]) {
 					progress[i] = MISSION_LEVEL_AMOUNT[level, i];
 					completeCount++;
 					
-					if(notSaveFile) {
-						SaveFile = true;
+					if(wasUnmet) {
+						newlyMet = true;
 						unlockNew [i]= 1;
 					}
 				}
@@ -585,14 +585,14 @@ public class Mission : MonoBehaviour {
 			case MISSION_KILL_XMATHBOT:
 				if(progress[i] < MISSION_LEVEL_AMOUNT[level, i]) {
 					progress[i] = progress[i] + xMathBot;
-					notSaveFile = true;
+					wasUnmet = true;
 				}
 				if(progress[i] >= MISSION_LEVEL_AMOUNT[level, i]) {
 					progress[i] = MISSION_LEVEL_AMOUNT[level, i];
 					completeCount++;
 					
-					if(notSaveFile) {
-						SaveFile = true;
+					if(wasUnmet) {
+						newlyMet = true;
 						unlockNew [i]= 1;
 					}
 				}
@@ -600,14 +600,14 @@ public class Mission : MonoBehaviour {
 			case MISSION_KILL_ARMORMATHBOT:
 				if(progress[i] < MISSION_LEVEL_AMOUNT[level, i]) {
 					progress[i] = progress[i] + armorMathBot;
-					notSaveFile = true;
+					wasUnmet = true;
 				}
 				if(progress[i] >= MISSION_LEVEL_AMOUNT[level, i]) {
 					progress[i] = MISSION_LEVEL_AMOUNT[level, i];
 					completeCount++;
 					
-					if(notSaveFile) {
-						SaveFile = true;
+					if(wasUnmet) {
+						newlyMet = true;
 						unlockNew [i]= 1;
 					}
 				}
@@ -650,7 +650,7 @@ public class Mission : MonoBehaviour {
 			SaveData.getInst ().addCoins(MISSION_REWARD[level]);
 			Tapjoy.SetUserLevel(SaveData.getInst().CurrentSave.Level);
 		}
-		else if(SaveFile){
+		else if(newlyMet){
 			this.progress();	
 		}
 		
@@ -658,42 +658,41 @@ public class Mission : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Here "progress" is the slot index 0 to 2, not a progress amount. Unknown mission ids give an
-	/// empty string.
+	/// Unknown mission ids give an empty string.
 	/// </summary>
-	string GetMissionText (int level, int progress) {
+	string GetMissionText (int level, int slot) {
 		string mt = string.Empty;
 
-		switch (MISSION_LEVEL[level, progress]) {
+		switch (MISSION_LEVEL[level, slot]) {
 		case MISSION_FINISH_TUTORIAL:
 			mt = "Finish Tutorial";
 			break;
 		case MISSION_COLLECT_SCORE:
-			mt = string.Format("Collect {0} Scores in a Game", MISSION_LEVEL_AMOUNT[level, progress]);
+			mt = string.Format("Collect {0} Scores in a Game", MISSION_LEVEL_AMOUNT[level, slot]);
 			break;
 		case MISSION_GET_COMBO:
-			mt = string.Format("Perform {0} Combos in a Game", MISSION_LEVEL_AMOUNT[level, progress]);
+			mt = string.Format("Perform {0} Combos in a Game", MISSION_LEVEL_AMOUNT[level, slot]);
 			break;
 		case MISSION_COLLECT_COIN:
-			mt = string.Format("Collect {0} Coins", MISSION_LEVEL_AMOUNT[level, progress]);
+			mt = string.Format("Collect {0} Coins", MISSION_LEVEL_AMOUNT[level, slot]);
 			break;
 		case MISSION_USE_POWERUP:
-			mt = string.Format("Use {0} Power Ups in a Game", MISSION_LEVEL_AMOUNT[level, progress]);
+			mt = string.Format("Use {0} Power Ups in a Game", MISSION_LEVEL_AMOUNT[level, slot]);
 			break;
 		case MISSION_FINISH_QTE:
-			mt = string.Format("Finish {0} QTEs", MISSION_LEVEL_AMOUNT[level, progress]);
+			mt = string.Format("Finish {0} QTEs", MISSION_LEVEL_AMOUNT[level, slot]);
 			break;
 		case MISSION_KILL_XMATHBOT:
-			mt = string.Format("Destroy {0} X-Mathbot", MISSION_LEVEL_AMOUNT[level, progress]);
+			mt = string.Format("Destroy {0} X-Mathbot", MISSION_LEVEL_AMOUNT[level, slot]);
 			break;
 		case MISSION_KILL_ARMORMATHBOT:
-			mt = string.Format("Destroy {0} Armor Mathbot", MISSION_LEVEL_AMOUNT[level, progress]);
+			mt = string.Format("Destroy {0} Armor Mathbot", MISSION_LEVEL_AMOUNT[level, slot]);
 			break;
 		case MISSION_UPGRADE_POWERUP_LV3:
-			mt = string.Format("Upgrade Power Up {0} to Level {1}", PU_Shop.PU_Name[MISSION_LEVEL_AMOUNT[level, progress]], 3);
+			mt = string.Format("Upgrade Power Up {0} to Level {1}", PU_Shop.PU_Name[MISSION_LEVEL_AMOUNT[level, slot]], 3);
 			break;
 		case MISSION_UPGRADE_POWERUP_LV5:
-			mt = string.Format("Upgrade Power Up {0} to Level {1}", PU_Shop.PU_Name[MISSION_LEVEL_AMOUNT[level, progress]], 5);
+			mt = string.Format("Upgrade Power Up {0} to Level {1}", PU_Shop.PU_Name[MISSION_LEVEL_AMOUNT[level, slot]], 5);
 			break;
 		}
 

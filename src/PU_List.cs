@@ -16,7 +16,7 @@ public class PU_List : MonoBehaviour {
 	private long coinTemp;
 	private int[] tempBuy_PU;
 	private int[] tempSlot_PU;
-	private int countSlotEmpty;
+	private int countSlotFilled;
 
 	void Start () {	 
 	}
@@ -45,10 +45,10 @@ public class PU_List : MonoBehaviour {
 				tempSlot_PU [i] = -1;
 		}
 
-		countSlotEmpty = 0;
+		countSlotFilled = 0;
 		for (int i = 0; i < tempSlot_PU.Length; i++) {
 			if (tempSlot_PU [i] > -1)
-				countSlotEmpty++;
+				countSlotFilled++;
 		}
 		Update_page();
 
@@ -62,12 +62,12 @@ public class PU_List : MonoBehaviour {
 			Update_page();
 			return;
 		}
-		countSlotEmpty=0;
+		countSlotFilled=0;
 		for (int i = 0; i < tempSlot_PU.Length; i++) {
 			if (tempSlot_PU [i] > -1)
-				countSlotEmpty++;
+				countSlotFilled++;
 			if (tempSlot_PU [i] == pu) {
-				countSlotEmpty--;
+				countSlotFilled--;
 				tempSlot_PU [i] = -1;
 				for (int j = 0; j < tempBuy_PU.Length; j++) {
 					if (tempBuy_PU [j] == pu) {
@@ -82,7 +82,7 @@ public class PU_List : MonoBehaviour {
 				return;
 			}
 		}
-		if (countSlotEmpty>= 3)
+		if (countSlotFilled>= 3)
 			return;
 		
 		if (SaveData.getInst ().CurrentSave.PU_Have [pu] > 0) {
@@ -113,7 +113,7 @@ public class PU_List : MonoBehaviour {
 			if (tempSlot_PU [i] == -1) {
 				Game_state.getInst().sound.eventPlay("sounds/sfx/sfx_browse");
 				tempSlot_PU [i] = pu;
-				countSlotEmpty++;
+				countSlotFilled++;
 				break;
 			}
 		}
@@ -148,7 +148,7 @@ public class PU_List : MonoBehaviour {
 
 	private void Update_page(){
 		for (int i = 0; i < PU_Shop.NUM_PU_INGAME; i++) {
-			PU_btn [i].transform.GetComponent<Image>().overrideSprite = (countSlotEmpty >= 3) ? grayBtn : null;
+			PU_btn [i].transform.GetComponent<Image>().overrideSprite = (countSlotFilled >= 3) ? grayBtn : null;
 		}
 		for (int i = 0; i < PU_Shop.NUM_PU_INGAME; i++) {
 			if (SaveData.getInst ().CurrentSave.PU_Have [i] > 0) {
@@ -176,7 +176,7 @@ public class PU_List : MonoBehaviour {
 
 	public void checkVideoAvailable(){
 		if (Game_state.getInst().adsHandler.isVideoAvailable()) {
-			dialog.GetComponent<Dialog>().initDialog(TEXT.WATCH_VIDEO_QUESTION,new Dialog.DoYesButton(watchVideo),null,null);
+			dialog.initDialog(TEXT.WATCH_VIDEO_QUESTION,new Dialog.DoYesButton(watchVideo),null,null);
 		}
 	}
 
@@ -194,6 +194,6 @@ public class PU_List : MonoBehaviour {
 		SaveData.getInst().SaveGame(SaveData.getInst().CurrentSave);
 		init();
 		coin_text.text = TEXT.CoinFormat(SaveData.getInst().getCoins());
-		dialog.GetComponent<Dialog>().initDialog(TEXT.GET_DAILY_COIN+300+TEXT.COIN,null,null,null);
+		dialog.initDialog(TEXT.GET_DAILY_COIN+300+TEXT.COIN,null,null,null);
 	}
 }

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class Power_Up : MonoBehaviour {
 
 	public Text POWER_SOAL;
-	private int[] test;
+	private int[] problem;
 	private float pos_x, pos_y;
 
 	void Start () {}
@@ -24,10 +24,10 @@ public class Power_Up : MonoBehaviour {
 		}
 	}
 	public void set_PUSoal(int[] soal){
-		test = soal;
-		POWER_SOAL.text = ""+test[0] + " + "+test[1]+" = ?";
+		problem = soal;
+		POWER_SOAL.text = ""+problem[0] + " + "+problem[1]+" = ?";
 	}
 	public int get_answer(){
-		return test[2];
+		return problem[2];
 	}
 }

@@ -106,9 +106,8 @@ public class Settings {
 		{
 			try
 			{
-				XmlSerializer xmlKsoSerializer = new XmlSerializer(typeof(Settings));
-				Settings items = (Settings)xmlKsoSerializer.Deserialize(ms);
-				return items;
+				XmlSerializer serializer = new XmlSerializer(typeof(Settings));
+				return (Settings)serializer.Deserialize(ms);
 			}
 			catch (Exception ex)
 			{
@@ -120,11 +119,11 @@ public class Settings {
 
 	public static Byte[] ToByteArray(Settings bundle)
 	{
-		XmlSerializer xmlKsoSerializer = new XmlSerializer(typeof(Settings));
+		XmlSerializer serializer = new XmlSerializer(typeof(Settings));
 
 		using (MemoryStream stream = new MemoryStream())
 		{
-			xmlKsoSerializer.Serialize(stream, bundle);
+			serializer.Serialize(stream, bundle);
 			return stream.ToArray();
 		}
 	}
@@ -146,13 +145,13 @@ public class Settings {
 	private static string Decrypt(string toDecrypt) 
 	{ 
 		byte[] keyArray = UTF8Encoding.UTF8.GetBytes("12345678901234567890123456789012"); 
-		byte[] toEncryptArray = Convert.FromBase64String(toDecrypt); 
+		byte[] toDecryptArray = Convert.FromBase64String(toDecrypt); 
 		RijndaelManaged rDel = new RijndaelManaged(); 
 		rDel.Key = keyArray; 
 		rDel.Mode = CipherMode.ECB; 
 		rDel.Padding = PaddingMode.PKCS7; 
 		ICryptoTransform cTransform = rDel.CreateDecryptor(); 
-		byte[] resultArray = cTransform.TransformFinalBlock(toEncryptArray, 0, toEncryptArray.Length); 
+		byte[] resultArray = cTransform.TransformFinalBlock(toDecryptArray, 0, toDecryptArray.Length); 
 		return UTF8Encoding.UTF8.GetString(resultArray); 
 	} 
 }

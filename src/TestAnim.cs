@@ -2,14 +2,14 @@ using UnityEngine;
 using TapjoyUnity;
 
 public class TestAnim : MonoBehaviour {
-	private Animator test;
+	private Animator anim;
 	// Use this for initialization
 
 	void Start () {
 		// This needs an Animator on the same GameObject.
-		test = GetComponent<Animator> ();
+		anim = GetComponent<Animator> ();
 		// The bool is set once, at start, to trigger the "onDestroy" animator state.
-		test.SetBool ("onDestroy",true);
+		anim.SetBool ("onDestroy",true);
 	}
 	
 	// Update is called once per frame

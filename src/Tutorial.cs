@@ -229,15 +229,15 @@ public class Tutorial : MonoBehaviour {
                     Game_state.getInst().sound.eventPlay("sounds/sfx/sfx_browse");
                     // First bomb of the draw lesson. It is placed at a random spawn column and
                     // given the fixed values {3, 4, 7} and speed 150.
-                    Transform monster = (Transform) Instantiate(enemyPrefabs);
+                    Transform monster = Instantiate(enemyPrefabs);
                     monster.gameObject.SetActive(true);
                     Spawn_target = Random.Range(0, CONSTANT.MONSTER_SPAWN_POS.Length); 
                     monster.transform.localPosition = new Vector3(CONSTANT.MONSTER_SPAWN_POS[Spawn_target], 0, 0);
                     // Passing false to SetParent keeps the local position set just above, so the
                     // bomb stays at its spawn column under Enemy_Parent.
                     monster.SetParent(Enemy_Parent, false);
-                    int[] test = {3, 4, 7};
-                    monster.GetComponent<MOMON>().set_Var(test);
+                    int[] problem = {3, 4, 7};
+                    monster.GetComponent<MOMON>().set_Var(problem);
                     monster.GetComponent<MOMON>().setSpeed(150);
 
                     set_tutorial(10);
@@ -247,11 +247,11 @@ public class Tutorial : MonoBehaviour {
             case 10:// wait until bom appear
             // Assumes the bomb spawned in step 9 is still child 0. This step reads it every frame
             // until it falls to y 500 or lower, then freezes it there.
-            MOMON click = Enemy_Parent.GetChild(0).GetComponent<MOMON>();
+            MOMON firstBomb = Enemy_Parent.GetChild(0).GetComponent<MOMON>();
             float curPos = Enemy_Parent.GetChild(0).transform.position.y;
             
             if (curPos <= 500) {
-                click.setSpeed(0);
+                firstBomb.setSpeed(0);
                 set_tutorial(11);
             }
             break;
@@ -306,13 +306,13 @@ public class Tutorial : MonoBehaviour {
                 }
             }
             else if (Enemy_Parent.childCount < 1){
-                Transform monster = (Transform) Instantiate(enemyPrefabs);
+                Transform monster = Instantiate(enemyPrefabs);
                 monster.gameObject.SetActive(true);
                 Spawn_target = Random.Range(0, CONSTANT.MONSTER_SPAWN_POS.Length); 
                 monster.transform.localPosition = new Vector3(CONSTANT.MONSTER_SPAWN_POS[Spawn_target], 0, 0);
                 monster.SetParent(Enemy_Parent, false);
-                int[] test = { 8, 4, 2 };
-                monster.GetComponent<MOMON>().set_Var(test);
+                int[] problem = { 8, 4, 2 };
+                monster.GetComponent<MOMON>().set_Var(problem);
                 monster.GetComponent<MOMON>().setSpeed(150);
                 // The bars open again here, and the lesson then waits for the new bomb to reach y
                 // 500 before the next dialog.
@@ -322,10 +322,10 @@ public class Tutorial : MonoBehaviour {
             }
             break;
             case 14:// wait till bom near
-            MOMON yes = Enemy_Parent.GetChild(0).GetComponent<MOMON>();
+            MOMON secondBomb = Enemy_Parent.GetChild(0).GetComponent<MOMON>();
             float curPos2 = Enemy_Parent.GetChild(0).transform.position.y;
             if (curPos2 <= 500) {
-                yes.setSpeed(0);
+                secondBomb.setSpeed(0);
                 set_tutorial(15);
             }
             break;
@@ -359,14 +359,14 @@ public class Tutorial : MonoBehaviour {
             }else if (Enemy_Parent.childCount < 1){
                 // The second lesson bomb uses the enemyX prefab with type 2, and it falls at 300,
                 // twice the usual speed.
-                Transform monster = (Transform) Instantiate(enemyX);
+                Transform monster = Instantiate(enemyX);
                 monster.gameObject.SetActive(true);
                 Spawn_target = Random.Range(0, CONSTANT.MONSTER_SPAWN_POS.Length); 
                 monster.transform.localPosition = new Vector3(CONSTANT.MONSTER_SPAWN_POS[Spawn_target], 0, 0);
                 monster.SetParent(Enemy_Parent, false);
                 monster.GetComponent<MOMON>().set_type(2);
-                int[] test = { 3, 2, 5 };
-                monster.GetComponent<MOMON>().set_Var(test);
+                int[] problem = { 3, 2, 5 };
+                monster.GetComponent<MOMON>().set_Var(problem);
                 monster.GetComponent<MOMON>().setSpeed(300);
                 setCinematic();
 
@@ -374,10 +374,10 @@ public class Tutorial : MonoBehaviour {
             }
             break;
             case 17:
-            MOMON yes2 = Enemy_Parent.GetChild(0).GetComponent<MOMON>();
+            MOMON xBomb = Enemy_Parent.GetChild(0).GetComponent<MOMON>();
             float curPos3 = Enemy_Parent.GetChild(0).transform.position.y;
             if (curPos3 <= 500) {
-                yes2.setSpeed(0);
+                xBomb.setSpeed(0);
                 set_tutorial(18);
             }
             break;
@@ -412,13 +412,13 @@ public class Tutorial : MonoBehaviour {
             }else if (Enemy_Parent.childCount < 1){
                 // The third lesson bomb uses the enemyArmor prefab with type 1 and falls at the
                 // usual speed of 150.
-                Transform monster = (Transform) Instantiate(enemyArmor);
+                Transform monster = Instantiate(enemyArmor);
                 monster.gameObject.SetActive(true);
                 Spawn_target = Random.Range(0, CONSTANT.MONSTER_SPAWN_POS.Length); 
                 monster.transform.localPosition = new Vector3(CONSTANT.MONSTER_SPAWN_POS[Spawn_target], 0, 0);
                 monster.SetParent(Enemy_Parent, false);
-                int[] test = { 7, 2, 9 };
-                monster.GetComponent<MOMON>().set_Var(test);
+                int[] problem = { 7, 2, 9 };
+                monster.GetComponent<MOMON>().set_Var(problem);
                 monster.GetComponent<MOMON>().set_type(1);
                 monster.GetComponent<MOMON>().setSpeed(150);
                 setCinematic();
@@ -427,10 +427,10 @@ public class Tutorial : MonoBehaviour {
             }
             break;
             case 20:
-            MOMON yes3 = Enemy_Parent.GetChild(0).GetComponent<MOMON>();
+            MOMON armorBomb = Enemy_Parent.GetChild(0).GetComponent<MOMON>();
             float curPos4 = Enemy_Parent.GetChild(0).transform.position.y;
             if (curPos4 <= 500) {
-                yes3.setSpeed(0);
+                armorBomb.setSpeed(0);
                 set_tutorial(21);
             }
             break;
@@ -477,13 +477,13 @@ public class Tutorial : MonoBehaviour {
                     panel.gameObject.SetActive(false);
                     dialog_draw2.gameObject.SetActive(false);
                     Game_state.getInst().sound.eventPlay("sounds/sfx/sfx_browse");
-                    Transform monster = (Transform) Instantiate(enemyPrefabs);
+                    Transform monster = Instantiate(enemyPrefabs);
                     monster.gameObject.SetActive(true);
                     Spawn_target = Random.Range(0, CONSTANT.MONSTER_SPAWN_POS.Length); 
                     monster.transform.localPosition = new Vector3(CONSTANT.MONSTER_SPAWN_POS[Spawn_target], 0, 0);
                     monster.SetParent(Enemy_Parent, false);
-                    int[] test = {7, 4, 1};
-                    monster.GetComponent<MOMON>().set_Var(test);
+                    int[] problem = {7, 4, 1};
+                    monster.GetComponent<MOMON>().set_Var(problem);
                     // This bomb falls at 600, and the state jumps straight to 25, so step 24 is
                     // not reached from here.
                     monster.GetComponent<MOMON>().setSpeed(600);
@@ -507,13 +507,13 @@ public class Tutorial : MonoBehaviour {
                 if(touch.phase == TouchPhase.Ended){
                     dialog3.gameObject.SetActive(false);
                     panel.gameObject.SetActive(false);
-                    Transform monster = (Transform) Instantiate(enemyPrefabs);
+                    Transform monster = Instantiate(enemyPrefabs);
                     monster.gameObject.SetActive(true);
                     Spawn_target = Random.Range(0, CONSTANT.MONSTER_SPAWN_POS.Length); 
                     monster.transform.localPosition = new Vector3(CONSTANT.MONSTER_SPAWN_POS[Spawn_target], 0, 0);
                     monster.SetParent(Enemy_Parent, false);
-                    int[] test = {3, 4, 7};
-                    monster.GetComponent<MOMON>().set_Var(test);
+                    int[] problem = {3, 4, 7};
+                    monster.GetComponent<MOMON>().set_Var(problem);
                     monster.GetComponent<MOMON>().setSpeed(150);
 
                     // Loops back to step 10 with a new bomb that uses the same values as the first
@@ -605,7 +605,7 @@ public class Tutorial : MonoBehaviour {
             for (int i = 1; i < 5; i++) {
                 QTE_Trans_Count.GetChild(i).gameObject.SetActive(false);
             }
-            QTE_soal.GetComponent<Text>().text = "" + 2 + " + " + 4 + " = " + 7;
+            QTE_soal.GetComponent<Text>().text = "2 + 4 = 7";
             if (Input.touchCount > 0) {
                 Touch touch = Input.GetTouch(0);
                 if(touch.phase == TouchPhase.Ended){
