@@ -32,7 +32,7 @@ public class AdsShop : MonoBehaviour {
 		adsRemoval_btn.gameObject.SetActive(!SaveData.getInst().CurrentSave.isAdsRemoved);
 		// Remaining whole hours, floored at 1 so the wait never reads 0. For example, a bonus
 		// claimed 3.5 hours ago gives 12 - 3.5 = 8.5, shown as 8.
-		int hours = (int)Math.Max( ((double)12 - (now - SaveData.getInst().CurrentSave.lastBonus).TotalHours), 1);
+		int hours = (int)Math.Max( (12 - (now - SaveData.getInst().CurrentSave.lastBonus).TotalHours), 1);
 		if((now - SaveData.getInst().CurrentSave.lastBonus).TotalHours >= 12){
 			reward_txt.text = TEXT.DAILY_COIN_READY;
 		}else{
@@ -61,7 +61,7 @@ public class AdsShop : MonoBehaviour {
 			SaveData.getInst().SaveGame(SaveData.getInst().CurrentSave);
 			coin_txt.text = TEXT.CoinFormat (SaveData.getInst ().getCoins ());
 			// The timestamp was just set to now, so this always evaluates to 12 hours.
-			int hours = (int)Math.Max( ((double)12 - (now - SaveData.getInst().CurrentSave.lastBonus).TotalHours), 1);
+			int hours = (int)Math.Max( (12 - (now - SaveData.getInst().CurrentSave.lastBonus).TotalHours), 1);
 			reward_txt.text = TEXT.WAIT_DAILY_COIN + hours + TEXT.WAIT_DAILY_COIN_2;
 			Dialog.GetComponent<Dialog> ().initDialog (TEXT.GET_DAILY_COIN +500 +TEXT.COIN,null, null, null);
 		}
@@ -74,7 +74,7 @@ public class AdsShop : MonoBehaviour {
 			Game_state.getInst ().adsHandler.PlayRewardVideo ();
 			// Coins come only through this callback, which the ads handler calls when the video
 			// closes.
-			Game_state.getInst ().adsHandler.doFunctionCloseVideo = new DoFunctionCloseVideo (doGetRewardVideo);
+			Game_state.getInst ().adsHandler.doFunctionCloseVideo = doGetRewardVideo;
 		}
 
 	}

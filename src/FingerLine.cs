@@ -16,19 +16,16 @@ public class FingerLine : MonoBehaviour {
 	private Vector3[] myPoints;
 
 	public virtual void Start () {
-		lineRenderer = (LineRenderer)GetComponent(typeof(LineRenderer));
+		lineRenderer = GetComponent<LineRenderer>();
 				
 		lineRenderer.SetColors(Color.gray,Color.gray);
 		lineRenderer.SetWidth(linewidth,lineheight);		
 	}
 	
 	public virtual void checkPattern (Vector3[] array) {
-		Vector3 p1 = new Vector3();
-		Vector3 lastServOp = new Vector3();
-
 		// array must hold at least one point; AddPoint always leaves myPoints with one or more.
-		p1 = array[0];
-		lastServOp = array[array.Length - 1];
+		Vector3 p1 = array[0];
+		Vector3 lastServOp = array[array.Length - 1];
 		
 		if (p1 != lastServOp) {
 			for (int i = 0; i < array.Length; i++) {
@@ -77,7 +74,7 @@ public class FingerLine : MonoBehaviour {
 	public virtual void AddPoint () {
 		// Create tmpPoint array with an extra Point
 		Vector3[] tmpPoints = null;
-		int i = default(int);
+		int i = 0;
 		if (myPoints == null) {		
 			tmpPoints = new Vector3[1];			
 		} else {	

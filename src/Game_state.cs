@@ -120,11 +120,7 @@ public class Game_state {
 	}
 
 	public bool isState(int state){
-		if (_state == state) {
-			return true;
-		} else {
-			return false;
-		}
+		return _state == state;
 	}
 
 	public int getState(){

@@ -65,7 +65,7 @@ public class Help : MonoBehaviour {
         
         // Instantiate New Anim
         temp = Instantiate(anims[help_page]);
-        temp.gameObject.SetActive(true);
+        temp.SetActive(true);
         // worldPositionStays false keeps the prefab's local layout under the new parent.
         temp.transform.SetParent(anim_parent, false);
         temp.transform.localPosition = new Vector3(0, 0, 0);

@@ -44,10 +44,9 @@ public class Main_Menu : MonoBehaviour {
 	
 		if(Game_state.getInst ().getState() == Game_state.STATE_SPLASH)
 		{
-			float timer = Time.time;
 			// Waits for both a minimum of 3 seconds of splash time and the save-load callback, so
 			// a fast load still shows the full splash and a slow load keeps it up.
-			if(timer- timeSplash >= 3 && isLoadSaveComplete)
+			if(Time.time - timeSplash >= 3 && isLoadSaveComplete)
 			{
 				Splash.gameObject.SetActive(false);
 				Game_state.getInst().setState(Game_state.STATE_MM);
@@ -72,7 +71,7 @@ public class Main_Menu : MonoBehaviour {
 				// screen behind it.
 				if(!Dialog.gameObject.activeSelf)
 				{
-					// Back is ignored in states 4 and 6. Any state not listed also does nothing.
+					// Back is ignored on the leaderboard and profile states. Any state not listed also does nothing.
 					switch(Game_state.getInst().getState())
 					{
 					case Game_state.STATE_MM:
@@ -241,7 +240,7 @@ public class Main_Menu : MonoBehaviour {
 	/// </summary>
 	void AdjustScreen()
 	{
-		float whRatio = (float)Camera.main.aspect;
+		float whRatio = Camera.main.aspect;
 
 		if (whRatio >= 0.75)
 		{

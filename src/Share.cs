@@ -34,7 +34,6 @@ public class Share : MonoBehaviour {
 		// The shared stream points at the timestamped file written above, which is complete
 		// before the intent is sent.
 		Application.CaptureScreenshot("score.png");
-		string pathToImage = destination;
 		
 		// The intent is built through Android Java calls, so it is skipped in the Editor, where no
 		// Android activity exists.
@@ -46,7 +45,7 @@ public class Share : MonoBehaviour {
 			intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND"));
 			
 			AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
-			AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", "file://" + pathToImage);
+			AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", "file://" + destination);
 			
 			intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), "Defeat my score and prove your skill. Download app in https://play.google.com/store/apps/details?id=com.dorrivio.jetpackkraepelin.android");
 			intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
